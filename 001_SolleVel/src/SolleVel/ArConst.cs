@@ -1,0 +1,9 @@
+namespace SolleVel
+{
+    /// <summary>
+    /// Holder for AR scene constants; it has no members yet.
+    /// </summary>
+    public class ArConst
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using QFramework;
+
+namespace SolleVel
+{
+	public partial class PhoneBindView : ViewController
+	{
+		/// <summary>
+		/// Empty hook; this view only carries references for its controller.
+		/// </summary>
+		private void Start()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ZalreLin
+{
+    public abstract class BaseC2SProtoData
+    {
+        public abstract string Method { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace ZalreLin
+{
+    public abstract class BaseS2CProtoData
+    {
+        public string returnCode;
+
+        public string returnMsg;
+    }
+}
