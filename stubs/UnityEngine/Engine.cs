@@ -74,8 +74,6 @@ namespace UnityEngine
         static readonly FrameContext context = new FrameContext();
         /// <summary>Where log lines and stand-in reports go; the player prints them after each command.</summary>
         public static Action<string> Output = Console.WriteLine;
-        /// <summary>Whether OnDrawGizmos runs each frame (the player turns it on for the scenes that draw).</summary>
-        public static bool DrawGizmos;
 
         internal static void Register(GameObject go) { objects.Add(go); }
         internal static IEnumerable<GameObject> AllObjects() => objects.Where(o => !o.destroyed).ToList();
@@ -107,11 +105,16 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Live().ToList()) if (started.Contains(b) && b.isActiveAndEnabled) CallMessage(b, "Update");
             RunCoroutines(false);
             foreach (MonoBehaviour b in Live().ToList()) if (started.Contains(b) && b.isActiveAndEnabled) CallMessage(b, "LateUpdate");
-            foreach (MonoBehaviour b in Live().ToList()) if (b.isActiveAndEnabled) CallMessage(b, "OnGUI");
-            if (DrawGizmos) foreach (MonoBehaviour b in Live().ToList()) if (b.isActiveAndEnabled) CallMessage(b, "OnDrawGizmos");
             RunCoroutines(true);
             context.Drain();
             FlushDestroy();
+        }
+
+        /// <summary>Draws what is on screen once: OnGUI, then OnDrawGizmos (the Scene view), of every active behaviour.</summary>
+        public static void Draw()
+        {
+            foreach (MonoBehaviour b in Live().ToList()) if (b.isActiveAndEnabled) CallMessage(b, "OnGUI");
+            foreach (MonoBehaviour b in Live().ToList()) if (b.isActiveAndEnabled) CallMessage(b, "OnDrawGizmos");
         }
 
         static IEnumerable<MonoBehaviour> Live() => objects.Where(o => !o.destroyed).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => !b.destroyed);

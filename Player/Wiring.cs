@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Player
+{
+    /// <summary>
+    /// Fills a scene as Unity fills serialized fields: each unassigned public or [SerializeField] field of a Unity object
+    /// type gets the scene's existing component of that type where the type is the app's own, else a new child
+    /// GameObject named after the field carrying that component. A page XCtrl (XItem) gets its view XView (XItemView).
+    /// Art is a blank placeholder.
+    /// </summary>
+    public static class Wiring
+    {
+        static readonly Assembly Engine = typeof(GameObject).Assembly;
+
+        /// <summary>A new root object, inactive while it is wired, with the given components.</summary>
+        public static GameObject Root(string name, params Type[] components)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            foreach (Type t in components) Add(go, t);
+            return go;
+        }
+
+        /// <summary>A child object under parent with the given components.</summary>
+        public static GameObject Child(Transform parent, string path, params Type[] components)
+        {
+            Transform t = parent;
+            foreach (string part in path.Split('/'))
+            {
+                Transform next = t.Find(part);
+                if (next == null) { next = new GameObject(part).transform; next.SetParent(t, false); }
+                t = next;
+            }
+            foreach (Type c in components) Add(t.gameObject, c);
+            return t.gameObject;
+        }
+
+        /// <summary>Adds a component and, for a page or item, its generated view beside it.</summary>
+        public static Component Add(GameObject go, Type t)
+        {
+            Component c = go.GetComponent(t) ?? go.AddComponent(t);
+            string view = t.Name.EndsWith("Ctrl") ? t.Name.Substring(0, t.Name.Length - 4) + "View"
+                : t.Name.EndsWith("Item") ? t.Name + "View" : null;
+            Type vt = view == null ? null : t.Assembly.GetType(t.Namespace + "." + view) ?? t.Assembly.GetType(view);
+            if (vt != null && go.GetComponent(vt) == null) go.AddComponent(vt);
+            return c;
+        }
+
+        /// <summary>Fills the unassigned fields of every component under the roots, then activates them (Awake runs).</summary>
+        public static void Fill(params GameObject[] roots)
+        {
+            var done = new HashSet<Component>();
+            bool more = true;
+            while (more)
+            {
+                more = false;
+                foreach (Component c in roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).ToList())
+                    if (done.Add(c)) { FillFields(c, roots); more = true; }
+            }
+            foreach (GameObject r in roots) r.SetActive(true);
+        }
+
+        static void FillFields(Component c, GameObject[] roots)
+        {
+            if (c is Transform || c.GetType().Assembly == Engine) return;
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                    if (!typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
+                    if (f.GetValue(c) is UnityEngine.Object o && o != null) continue;
+                    object v = Make(c, f.Name, f.FieldType, roots);
+                    if (v != null) f.SetValue(c, v);
+                }
+        }
+
+        static bool Own(Type t) => t.Assembly.GetName().Name is "SolleVel" or "Answer";
+
+        static object Make(Component owner, string name, Type type, GameObject[] roots)
+        {
+            if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2);
+            if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
+            if (type == typeof(GameObject)) return Child(owner.transform, name);
+            if (type == typeof(Transform) || type == typeof(RectTransform)) return Child(owner.transform, name).transform;
+            if (!typeof(Component).IsAssignableFrom(type)) return null;
+            if (Own(type))
+            {
+                Component found = roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).FirstOrDefault(type.IsInstanceOfType);
+                if (found != null) return found;
+            }
+            GameObject child = Child(owner.transform, name);
+            return Add(child, type);
+        }
+    }
+}
