@@ -47,9 +47,9 @@ namespace Tests
         [Fact]
         public void NativeMediaOpenShowsTheButtonAndThePath()
         {
-            string screen = Shell.Execute("scene NativeMediaOpen");
-            Assert.Contains("[GUI button] Open Video File", screen);
-            Assert.Contains("[GUI label] Currently Playing: AVProVideoSamples/BigBuckBunny_720p30.mp4", screen);
+            Shell.Execute("scene NativeMediaOpen");
+            Assert.Contains("[GUI button] Open Video File", Log);
+            Assert.Contains("[GUI label] Currently Playing: AVProVideoSamples/BigBuckBunny_720p30.mp4", Log);
         }
 
         // A square grid for the A* rules: walls are unwalkable cells.

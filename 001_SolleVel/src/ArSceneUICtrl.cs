@@ -184,7 +184,7 @@ public class ArSceneUICtrl: BaseUICtrl
     {
         // worldPositionStays is false, so the root keeps its local pose under the trackables
         // parent.
-        arInteraction.SetParent(mTrackables.transform,false);
+        arInteraction.transform.SetParent(mTrackables.transform,false);
     }
     private void RecoryCameraData()
     {

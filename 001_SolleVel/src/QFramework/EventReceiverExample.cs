@@ -12,7 +12,7 @@ namespace QFramework
 
         void OnEvent(int key, params object[] obj)
         {
-            if (key == TestEvent.TestOne)
+            if (key == (int)TestEvent.TestOne)
             {
                 Debug.Log(obj[0]);
             }

@@ -1,6 +1,6 @@
 using QFramework;
 using UnityEngine;
-using static GF;
+using GF;
 
 namespace SolleVel
 {

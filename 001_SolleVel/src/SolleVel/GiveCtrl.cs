@@ -83,7 +83,7 @@ namespace SolleVel
 		private void CollectGiftSendErrorHandle(string code, string value)
 		{
 			DynamicBaseUI<GameHints>.Inst.CloseLoading();
-			DynamicBaseUI<GameHints>.Inst.OpenSelectHint("转赠失败：" + value);
+			DynamicBaseUI<GameHints>.Inst.OpenSelectHint("转赠失败：" + value, null);
 		}
 
 		/// <summary>

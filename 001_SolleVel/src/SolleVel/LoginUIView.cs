@@ -12,7 +12,7 @@ namespace SolleVel
 		/// </summary>
 		public InputField PhoneInpt;
 		public InputField CheckCodeInpt;
-		public global::GetCheckCodeBtn GetCheckCodeBtn;
+		public global::SolleVel.GetCheckCodeBtn GetCheckCodeBtn;
 		public InputField CodeInpt;
 		public global::SolleVel.UI.GetCodeBtn GetCodeBtn;
 		public Toggle ConfirmToggle;

@@ -1,3 +1,4 @@
+using ZalreLin;
 namespace SolleVel
 {
     public class S2C_CollectgiftSend_Data : BaseS2CProtoData

@@ -1,3 +1,4 @@
+using ZalreLin;
 namespace SolleVel
 {
     /// <summary>

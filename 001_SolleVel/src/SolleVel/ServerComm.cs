@@ -3,6 +3,7 @@ using BRIRETO.TencentCloud.Game.Server.Mall;
 using BRIRETO.TencentCloud.Game.Server.Personal;
 using BRIRETO.TencentCloud.Game.Server.Collect;
 using BRIRETO.TencentCloud.Game.Server.Home;
+using ZalreLin;
 
 namespace SolleVel
 {

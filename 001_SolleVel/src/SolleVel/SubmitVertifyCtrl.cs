@@ -62,7 +62,7 @@ namespace SolleVel
 		{
 			// The typed name and ID go to the failed page. A null message is shown as empty text.
 			OnVertifyFailed?.Invoke(new IdInfo(view.NameInpt.text, view.IDInpt.text));
-			DynamicBaseUI<GameHints>.Inst.OpenSelectHint(value ?? "");
+			DynamicBaseUI<GameHints>.Inst.OpenSelectHint(value ?? "", null);
 		}
 	}
 }

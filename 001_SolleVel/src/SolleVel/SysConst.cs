@@ -11,6 +11,6 @@ namespace SolleVel
         /// </summary>
         public static float PriceConvert = 100;
         public static string YouZanTip = "即将前往星河藏馆官方有赞商城，请使用当前手机号注册登录";
-        public static string ObviRio = "星河藏馆";
+        public static string MetaBlaz = "星河藏馆";
     }
 }

@@ -93,7 +93,7 @@ namespace SolleVel
 
 		private void CollectGiftOnlineErrorHandle(string code, string value) {
 			DynamicBaseUI<GameHints>.Inst.CloseLoading();
-			DynamicBaseUI<GameHints>.Inst.OpenSelectHint("上链失败：" + value);
+			DynamicBaseUI<GameHints>.Inst.OpenSelectHint("上链失败：" + value, null);
 		}
 
 		protected override void OnOpen(IData uiData = null)

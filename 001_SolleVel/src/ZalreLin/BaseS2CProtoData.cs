@@ -4,8 +4,10 @@ namespace ZalreLin
 {
     public abstract class BaseS2CProtoData
     {
-        public string returnCode;
+        public bool success;
 
-        public string returnMsg;
+        public string code;
+
+        public string message;
     }
 }

@@ -94,12 +94,11 @@ namespace ZalreLin
                 RequestData = JsonConvert.DeserializeObject<S2C>(jsonData);
                 if (RequestData != null)
                 {
-                    if (!RequestData.returnCode.Equals("1"))
+                    if (!RequestData.success)
                     {
                         //如果不成功
                         //存在返回值 并且错误代码不为空 发回错误信息
-                        string desc = WSNetErrCode.GetWSNetErrCode(RequestData.returnCode);
-                        _onErrCode?.Invoke(RequestData.returnCode, desc);
+                        _onErrCode?.Invoke(RequestData.code, RequestData.message);
                         RequestData = null;
                     }
                 }
