@@ -16,7 +16,13 @@ namespace Player
             SceneManager.Register("PathDemo", PathDemoScene);
             SceneManager.Register("PlanningTest", PlanningTestScene);
             SceneManager.Register("NativeMediaOpen", NativeMediaOpenScene);
+            RegisterApp();
+            RegisterExamples();
         }
+
+        // The app's scenes (Scenes.App.cs) and the app's scripts that start on their own (Scenes.Examples.cs).
+        static partial void RegisterApp();
+        static partial void RegisterExamples();
 
         static Transform Place(Transform parent, string name, float x, float z)
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +36,48 @@ namespace Tests
         {
             Engine.Reset();
             try { Directory.Delete(DataDir, true); } catch (IOException) { }
+        }
+    }
+}
+
+namespace Tests
+{
+    /// <summary>A player talking to its own server stand-in on a free loopback port; the server's printout is kept.</summary>
+    public abstract class ServerTest : PlayerTest
+    {
+        static readonly System.IO.StringWriter ServerOut = new System.IO.StringWriter();
+        protected readonly int Port;
+
+        protected ServerTest()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            lock (ServerOut) ServerOut.GetStringBuilder().Clear();
+            System.Console.SetOut(System.IO.TextWriter.Synchronized(ServerOut));
+            new System.Threading.Thread(() => SolleVel.Server.Program.Main(new[] { Port.ToString() })) { IsBackground = true }.Start();
+            Environment.SetEnvironmentVariable("SOLLEVEL_SERVER", $"http://127.0.0.1:{Port}/tcs/");
+            Until(() => ServerText.Contains("listening on http://127.0.0.1:" + Port));
+        }
+
+        protected static string ServerText { get { lock (ServerOut) return ServerOut.ToString(); } }
+
+        /// <summary>The last value the server printed after the prefix (an issued picture or SMS code).</summary>
+        protected static string LastPrinted(string prefix) =>
+            System.Text.RegularExpressions.Regex.Matches(ServerText, System.Text.RegularExpressions.Regex.Escape(prefix) + @"(\S+)")
+                .Select(m => m.Groups[1].Value).LastOrDefault();
+
+        /// <summary>Runs frames in real time until the condition holds (HTTP replies come back on the frame loop).</summary>
+        protected void Until(Func<bool> done, double seconds = 10)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done())
+            {
+                if (clock.Elapsed.TotalSeconds > seconds) throw new TimeoutException("condition not met in time");
+                System.Threading.Thread.Sleep(10);
+                Shell.Frame(0.02f);
+            }
         }
     }
 }
