@@ -60,7 +60,9 @@ namespace Player
                 default: err = "unknown command: " + w[0]; break;
             }
             if (err != null) log.Add("[player] " + err);
-            Wait(0.2);
+            // A new scene is shown as it opens; after other commands, replies from the server have a moment to come.
+            if (w[0] == "scene") for (int i = 0; i < 3; i++) Frame(0.02f);
+            else Wait(0.2);
             return Screen();
         }
 
@@ -123,8 +125,9 @@ namespace Player
             if (g.GetComponent<InputField>() is InputField f) return $"[input] \"{f.text}\"";
             if (g.GetComponent<Toggle>() is Toggle t) return t.isOn ? "[toggle on]" : "[toggle off]";
             if (g.GetComponent<Dropdown>() is Dropdown d) return $"[dropdown] {d.captionText?.text}";
-            if (g.GetComponent<Button>() is Button b) return b.interactable ? "[button]" : "[button disabled]";
-            if (g.GetComponent<Text>() is Text x) return $"\"{x.text}\"";
+            if (g.GetComponent<Button>() is Button b)
+                return (b.interactable ? "[button]" : "[button disabled]") + (g.GetComponent<RawImage>() is RawImage ri ? " " + Size(ri.texture) : "");
+            if (g.GetComponent<Text>() is Text x) return string.IsNullOrEmpty(x.text) ? null : $"\"{x.text}\"";
             if (g.GetComponent<RawImage>() is RawImage r) return Size(r.texture);
             if (g.GetComponent<Image>() is Image i) return Size(i.sprite?.texture);
             return null;

@@ -47,11 +47,27 @@ namespace Player
                 : t.Name.EndsWith("Item") ? t.Name + "View" : null;
             Type vt = view == null ? null : t.Assembly.GetType(t.Namespace + "." + view) ?? t.Assembly.GetType(view);
             if (vt != null && go.GetComponent(vt) == null) go.AddComponent(vt);
+            Defaults(go, c);
             return c;
+        }
+
+        /// <summary>What Unity's default widgets carry: a graphic, and a child label.</summary>
+        static void Defaults(GameObject go, Component c)
+        {
+            if (c is UnityEngine.UI.Selectable && go.GetComponent<UnityEngine.UI.Graphic>() == null) go.AddComponent<UnityEngine.UI.Image>();
+            if (c is UnityEngine.UI.Button && go.GetComponentInChildren<UnityEngine.UI.Text>(true) == null) Child(go.transform, "Text", typeof(UnityEngine.UI.Text));
+            if (c is UnityEngine.UI.Dropdown d) d.captionText = Child(go.transform, "Label", typeof(UnityEngine.UI.Text)).GetComponent<UnityEngine.UI.Text>();
         }
 
         /// <summary>Fills the unassigned fields of every component under the roots, then activates them (Awake runs).</summary>
         public static void Fill(params GameObject[] roots)
+        {
+            Wire(roots);
+            foreach (GameObject r in roots) r.SetActive(true);
+        }
+
+        /// <summary>Fills the unassigned fields of every component under the roots, the new components' too.</summary>
+        public static void Wire(params GameObject[] roots)
         {
             var done = new HashSet<Component>();
             bool more = true;
@@ -61,7 +77,6 @@ namespace Player
                 foreach (Component c in roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).ToList())
                     if (done.Add(c)) { FillFields(c, roots); more = true; }
             }
-            foreach (GameObject r in roots) r.SetActive(true);
         }
 
         static void FillFields(Component c, GameObject[] roots)
@@ -93,6 +108,8 @@ namespace Player
                 if (found != null) return found;
             }
             GameObject child = Child(owner.transform, name);
+            // A template is the hidden original that a list copies.
+            if (name.EndsWith("Template")) child.SetActive(false);
             return Add(child, type);
         }
     }
