@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using cn.sharesdk.unity3d;
-using GF;
 using RenderHeads.Media.AVProVideo;
 using SolleVel;
 using UnityEngine;
@@ -33,15 +32,35 @@ namespace Player
             GameObject login = Wiring.Root("Login", typeof(LoginStarter));
             login.GetComponent<LoginStarter>().loginUI = (BaseUICtrl)Wiring.Add(Wiring.Child(login.transform, "LoginUI"), typeof(LoginUICtrl));
             Wiring.Child(login.transform, "LoginUI/GetCheckCodeBtn", typeof(RawImage));
+            BuildLogin(login.transform);
             Start(login, Hints());
         }
 
         static void MainScene()
         {
             GameObject main = Wiring.Root("Main", typeof(UIMgr), typeof(GameStarter));
-            Wiring.Child(main.transform, "StoreUI/ScrollView", typeof(ScrollRect));
+            BuildStore(main.transform);
+            BuildCollection(main.transform);
+            BuildMine(main.transform);
             GameObject share = Wiring.Root("ShareSDKCtrl", typeof(ShareSDKCtrl), typeof(ShareSDK), typeof(MobSDK));
             Start(main, Hints(), share, Wiring.Root("RectTranCapture", typeof(RectTranCapture)));
+            // The store is the page shown first: its goods are made while it opens.
+            main.transform.Find("StoreUI").gameObject.SetActive(true);
+        }
+
+        // What each part of the app needs in its scene beyond the wiring rule (children read by index, widgets found by
+        // path): the login page (Scenes.Login.cs), the store (Scenes.Store.cs), the collection (Scenes.Collection.cs),
+        // the Mine tab (Scenes.Mine.cs).
+        static partial void BuildLogin(Transform login);
+        static partial void BuildStore(Transform main);
+        static partial void BuildCollection(Transform main);
+        static partial void BuildMine(Transform main);
+
+        /// <summary>Children that the code reads by index: path0..pathN-1, each with a widget inside.</summary>
+        static void Rows(Transform parent, string path, int count, Type widget)
+        {
+            for (int i = 0; i < count; i++)
+                Wiring.Child(parent, path + i + (widget == null ? "" : "/" + widget.Name), widget == null ? Type.EmptyTypes : new[] { widget });
         }
 
         /// <summary>Wires the roots, hides every page and item until it is opened, then starts them.</summary>
@@ -49,8 +68,12 @@ namespace Player
         {
             Wiring.Wire(roots);
             foreach (GameObject r in roots)
-                foreach (GMono page in r.GetComponentsInChildren<GMono>(true))
-                    if (page.gameObject != r) page.gameObject.SetActive(false);
+            {
+                foreach (BaseUICtrl page in r.GetComponentsInChildren<BaseUICtrl>(true))
+                    if (page.gameObject != r && page.transform.parent.name != "Templates") page.gameObject.SetActive(false);
+                foreach (SolleVel.UI.ErrorTip tip in r.GetComponentsInChildren<SolleVel.UI.ErrorTip>(true))
+                    Wiring.Child(tip.transform, "Text", typeof(Text));
+            }
             foreach (GameObject r in roots) r.SetActive(true);
         }
 

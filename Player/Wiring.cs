@@ -66,51 +66,71 @@ namespace Player
             foreach (GameObject r in roots) r.SetActive(true);
         }
 
-        /// <summary>Fills the unassigned fields of every component under the roots, the new components' too.</summary>
+        /// <summary>
+        /// Fills the unassigned fields of every component under the roots, the new components' too: first the app's own
+        /// pages and controllers (the scene's one, else a new child), then, deepest component first, the widgets and
+        /// objects (the nearest same-named one below the owner, else a new child), so that a page lists the widgets of
+        /// the pages inside it.
+        /// </summary>
         public static void Wire(params GameObject[] roots)
         {
-            var done = new HashSet<Component>();
-            bool more = true;
-            while (more)
+            foreach (bool controllers in new[] { true, false })
             {
-                more = false;
-                foreach (Component c in roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).ToList())
-                    if (done.Add(c)) { FillFields(c, roots); more = true; }
+                var done = new HashSet<Component>();
+                List<Component> next;
+                while ((next = All(roots).Where(done.Add).OrderByDescending(c => Depth(c.transform)).ToList()).Count > 0)
+                    foreach (Component c in next) FillFields(c, roots, controllers);
             }
+            foreach (Transform t in All(roots).OfType<Transform>().Where(t => t.name == "Templates").ToList()) t.gameObject.SetActive(false);
         }
 
-        static void FillFields(Component c, GameObject[] roots)
+        static IEnumerable<Component> All(GameObject[] roots) => roots.SelectMany(r => r.GetComponentsInChildren<Component>(true));
+        static int Depth(Transform t) => t.parent == null ? 0 : 1 + Depth(t.parent);
+        static bool Controller(Type t) => t.Assembly.GetName().Name is "SolleVel" or "Answer" && (t.Name.EndsWith("Ctrl") || t.Name.EndsWith("Mgr")
+            || (t.BaseType != null && Controller(t.BaseType)));
+
+        static void FillFields(Component c, GameObject[] roots, bool controllers)
         {
             if (c is Transform || c.GetType().Assembly == Engine) return;
             for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
-                    if (!typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract) continue;
+                    if (!typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) || f.FieldType.IsAbstract || Controller(f.FieldType) != controllers) continue;
                     if (f.GetValue(c) is UnityEngine.Object o && o != null) continue;
                     object v = Make(c, f.Name, f.FieldType, roots);
                     if (v != null) f.SetValue(c, v);
                 }
         }
 
-        static bool Own(Type t) => t.Assembly.GetName().Name is "SolleVel" or "Answer";
-
         static object Make(Component owner, string name, Type type, GameObject[] roots)
         {
             if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2);
             if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
-            if (type == typeof(GameObject)) return Child(owner.transform, name);
-            if (type == typeof(Transform) || type == typeof(RectTransform)) return Child(owner.transform, name).transform;
-            if (!typeof(Component).IsAssignableFrom(type)) return null;
-            if (Own(type))
+            if (!typeof(Component).IsAssignableFrom(type) && type != typeof(GameObject)) return null;
+            if (Controller(type))
             {
-                Component found = roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)).FirstOrDefault(type.IsInstanceOfType);
+                Component found = All(roots).FirstOrDefault(type.IsInstanceOfType);
                 if (found != null) return found;
             }
-            GameObject child = Child(owner.transform, name);
-            // A template is the hidden original that a list copies.
-            if (name.EndsWith("Template")) child.SetActive(false);
-            return Add(child, type);
+            // A template, the original that a list copies, waits under a hidden holder.
+            GameObject child = (Controller(type) ? null : Nearest(owner.transform, name))
+                ?? Child(owner.transform, name.EndsWith("Template") ? "Templates/" + name : name);
+            if (type == typeof(GameObject)) return child;
+            return type == typeof(Transform) || type == typeof(RectTransform) ? child.transform : Add(child, type);
+        }
+
+        /// <summary>The nearest object below t with the given name (breadth first).</summary>
+        static GameObject Nearest(Transform t, string name)
+        {
+            var queue = new Queue<Transform>(t.Cast<Transform>());
+            while (queue.Count > 0)
+            {
+                Transform n = queue.Dequeue();
+                if (n.name == name) return n.gameObject;
+                foreach (Transform c in n) queue.Enqueue(c);
+            }
+            return null;
         }
     }
 }
