@@ -21,9 +21,10 @@ namespace Player
         static void LaunchScene()
         {
             GameObject hotfix = Wiring.Root("GameHotfix", typeof(GameHotfix));
-            Layout(hotfix, "HotfixBind_V", "Root/obj_Loading/text_LoadWord:Text", "Root/obj_Loading/loading:Image",
+            GameObject v = Layout(hotfix, "HotfixBind_V", "Root/obj_Loading/text_LoadWord:Text", "Root/obj_Loading/loading:Image",
                 "Root/obj_Progress/text_provalue_b:Text", "Root/obj_Progress/img_progress:Image",
                 "Root/obj_Progress/img_progress/text_provalue_w:Text");
+            v.transform.Find("Root/obj_Loading/text_LoadWord").GetComponent<Text>().text = "正在加载，请稍后！";
             Start(hotfix, Hints());
         }
 

@@ -9,10 +9,33 @@ namespace Player
         static partial void BuildStore(Transform main)
         {
             Wiring.Child(main, "StoreUI/ScrollView", typeof(ScrollRect));
+            Wiring.Child(main, "StoreUI/ScrollView/Content", typeof(VerticalLayoutGroup));
             Wiring.Child(main, "StoreUI/Templates/BannerItemTemplate", typeof(RawImage));
+            // A goods row: its label rows are read (active) as it is made; its tag icons wait hidden until its goods has them.
             Transform goods = Wiring.Child(main, "StoreUI/Templates/GoodsItemTemplate", typeof(GoodsItem)).transform;
             Rows(goods, "LabelList/label", 5, typeof(Text));
-            Rows(goods, "IconList/icon", 2, null);
+            Rows(goods, "IconList/icon", 2, typeof(Image));
+            Hide(goods, "IconList");
+            // The goods page and the banner page open from the store and scroll on their own object; both show long
+            // pictures copied from the scene's one template (a RawImage), the goods page its labels by index.
+            Transform info = Wiring.Child(main, "StoreUI/GoodsInfoPage", typeof(ScrollRect), typeof(GoodsInfoCtrl)).transform;
+            Rows(info, "LabelList/label", 5, typeof(Text));
+            Hide(info, "LabelList");
+            // Its own list and return button, not the like-named ones of the share page inside it.
+            Wiring.Child(info, "Content", typeof(VerticalLayoutGroup));
+            Wiring.Child(info, "ReturnBtn", typeof(Button));
+            Wiring.Child(main, "StoreUI/BannerInfoPage", typeof(ScrollRect), typeof(BannerInfoCtrl));
+            Wiring.Child(main, "StoreUI/Templates/LongImgItemTemplate", typeof(RawImage), typeof(LongImgItem));
+            // The menu's ID-verify strip holds its button; the store shows it for a user not verified.
+            Wiring.Child(main, "MenuUI/IdVertifyTip/Go2IdVertifyBtn", typeof(Button));
+            main.Find("MenuUI/IdVertifyTip").gameObject.SetActive(false);
+        }
+
+        /// <summary>Hides the rows under each list.</summary>
+        static void Hide(Transform parent, params string[] lists)
+        {
+            foreach (string list in lists)
+                foreach (Transform row in parent.Find(list)) row.gameObject.SetActive(false);
         }
     }
 }

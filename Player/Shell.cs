@@ -66,10 +66,14 @@ namespace Player
             return Screen();
         }
 
-        /// <summary>Active objects whose name, or the end of whose path, is the given name.</summary>
-        public static IEnumerable<GameObject> Named(string name) =>
-            Engine.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>())
+        /// <summary>Active objects whose name, or the end of whose path, is the given name; "NAME#N" is the N-th of them.</summary>
+        public static IEnumerable<GameObject> Named(string name)
+        {
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int n)) return Named(name.Substring(0, hash)).Skip(n - 1).Take(1);
+            return Engine.Roots().SelectMany(r => r.GetComponentsInChildren<Transform>())
                 .Where(t => t.Path == name || t.Path.EndsWith("/" + name)).Select(t => t.gameObject);
+        }
 
         static string With<T>(string name, Action<T> act) where T : Component
         {
@@ -85,8 +89,9 @@ namespace Player
             {
                 if (g.GetComponent<Button>() is Button b)
                 {
-                    if (b.interactable) b.onClick.Invoke();
-                    return b.interactable ? null : name + " is not interactable";
+                    bool on = b.interactable;
+                    if (on) b.onClick.Invoke();
+                    return on ? null : name + " is not interactable";
                 }
                 if (g.GetComponent<Toggle>() is Toggle t) { t.isOn = !t.isOn; return null; }
                 var handlers = g.GetComponents<IPointerClickHandler>();
@@ -123,7 +128,7 @@ namespace Player
         static string Widget(GameObject g)
         {
             if (g.GetComponent<InputField>() is InputField f) return $"[input] \"{f.text}\"";
-            if (g.GetComponent<Toggle>() is Toggle t) return t.isOn ? "[toggle on]" : "[toggle off]";
+            if (g.GetComponent<Toggle>() is Toggle t) return (t.isOn ? "[toggle on]" : "[toggle off]") + (string.IsNullOrEmpty(t.image?.sprite?.name) ? "" : " " + t.image.sprite.name);
             if (g.GetComponent<Dropdown>() is Dropdown d) return $"[dropdown] {d.captionText?.text}";
             if (g.GetComponent<Button>() is Button b)
                 return (b.interactable ? "[button]" : "[button disabled]") + (g.GetComponent<RawImage>() is RawImage ri ? " " + Size(ri.texture) : "");

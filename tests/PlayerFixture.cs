@@ -21,6 +21,10 @@ namespace Tests
             Environment.SetEnvironmentVariable("UNITY_DATA_DIR", DataDir);
             PlayerPrefs.Reload();
             Engine.Reset();
+            // As in a new process, the app's plain singletons (data managers, caches) are made again on first use.
+            foreach (Type t in typeof(Singleton<>).Assembly.GetTypes())
+                if (t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(Singleton<>))
+                    b.GetField("inst", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             Player.Scenes.RegisterAll();
             Shell = new Player.Shell();
             Engine.Output = Log.Add;
@@ -67,6 +71,23 @@ namespace Tests
         protected static string LastPrinted(string prefix) =>
             System.Text.RegularExpressions.Regex.Matches(ServerText, System.Text.RegularExpressions.Regex.Escape(prefix) + @"(\S+)")
                 .Select(m => m.Groups[1].Value).LastOrDefault();
+
+        /// <summary>Logs a seeded user in on the Login page as a user does, and waits for the store's goods.</summary>
+        protected void LogIn(string phone)
+        {
+            // A second login in one test waits for the new page's picture code and the new SMS code.
+            int codes = ServerText.Split("] imgcode ").Length, sms = ServerText.Split($"] sms {phone} ").Length;
+            Shell.Execute("scene Login");
+            Until(() => ServerText.Split("] imgcode ").Length > codes);
+            Shell.Execute("type PhoneInpt " + phone);
+            Shell.Execute("type CheckCodeInpt " + LastPrinted("imgcode "));
+            Shell.Execute("tap GetCodeBtn");
+            Until(() => ServerText.Split($"] sms {phone} ").Length > sms);
+            Shell.Execute("type CodeInpt " + LastPrinted($"sms {phone} "));
+            Shell.Execute("tap ConfirmToggle");
+            Shell.Execute("tap LoginBtn");
+            Until(() => Shell.Screen().Contains("GoodsItemTemplate(Clone)/EnterBtn"));
+        }
 
         /// <summary>Runs frames in real time until the condition holds (HTTP replies come back on the frame loop).</summary>
         protected void Until(Func<bool> done, double seconds = 10)

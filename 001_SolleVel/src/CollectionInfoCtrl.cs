@@ -200,7 +200,7 @@ public class CollectionInfoCtrl : BaseUICtrl
     {
 		// The label is looked up once and cached for later state changes.
 		if (slTip == null)
-			slTip = view.SLBtn.GetComponentInChildren<Text>();
+			slTip = view.SLBtn.GetComponentInChildren<Text>(true);
 		switch ((OnlineState)onlineState)
 		{
 			case OnlineState.IsOnline:

@@ -70,7 +70,7 @@ namespace SolleVel.Server
                 if (file == null)
                     Send(ctx, 404, "text/plain", Encoding.UTF8.GetBytes("no such file"));
                 else
-                    Send(ctx, 200, file.Value.type, file.Value.bytes);
+                    Send(ctx, 200, file.Value.type, file.Value.bytes, path.EndsWith(".apk") ? 20 : 1);
                 return;
             }
             if (method == "api/imgcode")
@@ -93,12 +93,22 @@ namespace SolleVel.Server
             Send(ctx, 200, "application/json; charset=utf-8", JsonSerializer.SerializeToUtf8Bytes(reply, jsonOut));
         }
 
-        static void Send(HttpListenerContext ctx, int status, string type, byte[] body)
+        /// <summary>
+        /// Writes the body in the given number of pieces, 0.1 s apart: an installation package comes over about two
+        /// seconds, as over a phone's network, so that the app's download progress can be seen.
+        /// </summary>
+        static void Send(HttpListenerContext ctx, int status, string type, byte[] body, int pieces = 1)
         {
             ctx.Response.StatusCode = status;
             ctx.Response.ContentType = type;
             ctx.Response.ContentLength64 = body.Length;
-            ctx.Response.OutputStream.Write(body);
+            int step = Math.Max(1, (body.Length + pieces - 1) / pieces);
+            for (int at = 0; at < body.Length; at += step)
+            {
+                if (at > 0)
+                    System.Threading.Thread.Sleep(100);
+                ctx.Response.OutputStream.Write(body, at, Math.Min(step, body.Length - at));
+            }
         }
     }
 

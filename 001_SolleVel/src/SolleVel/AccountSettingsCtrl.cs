@@ -80,7 +80,8 @@ namespace SolleVel
 
 		void Logout()
 		{
-			// Login info is cleared before the login scene loads.
+			// The server is told (api/logout) without waiting; login info is cleared before the login scene loads.
+			Singleton<UserInfoComMsgLogic>.Inst.UserLogout(Singleton<AppDataMgr>.Inst.ldMgr.userLoginData.openid, null);
 			Singleton<AppDataMgr>.Inst.ldMgr.ClearLoginInfo();
 			SingletonMono<SceneLoader>.Inst.Load(SceneName.LOGIN);
 		}

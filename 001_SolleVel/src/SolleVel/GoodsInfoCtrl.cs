@@ -36,7 +36,7 @@ namespace SolleVel
             {
                 // Needs at least five children under LabelList, each with a Text below it, or
                 // GetChild throws.
-                labelList[i] = labelParent.GetChild(i).GetComponentInChildren<Text>();
+                labelList[i] = labelParent.GetChild(i).GetComponentInChildren<Text>(true);
             }
             scrollRect = GetComponent<ScrollRect>();
 

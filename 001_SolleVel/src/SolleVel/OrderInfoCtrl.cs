@@ -17,6 +17,7 @@ namespace SolleVel
         {
             view = View as OrderInfoView;
             cdMgr = AppDataMgr.Inst.cdMgr;
+            view.ReturnBtn.onClick.AddListener(Close);
             base.OnInit(uiData);
         }
 

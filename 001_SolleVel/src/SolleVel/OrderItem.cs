@@ -33,6 +33,8 @@ namespace SolleVel
         public void OnAllocate(IData initData)
         {
             OrderItemData tData = initData as OrderItemData;
+            view.EnterBtn.onClick.RemoveAllListeners();
+            view.EnterBtn.onClick.AddListener(() => { UIMgr.Inst.OrderInfo.Open(tData); });
             ShowOrder(tData);
         }
         public void ShowOrder(OrderItemData orderItemData)

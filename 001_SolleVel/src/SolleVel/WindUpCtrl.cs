@@ -63,10 +63,10 @@ namespace SolleVel
 
 		private void GetCodeBtnOnClick()
 		{
-			Singleton<LoginComMsgLogic>.Inst.GetMoblieCode(ldMgr.userLoginData.phone, (data) =>
+			Singleton<LoginComMsgLogic>.Inst.GetMoblieCodeAndRanCode(ldMgr.userLoginData.phone, null, (data) =>
 			{
 				view.GetCodeBtn.CountDown();
-			});
+			}, null);
 		}
 
 		private void SLBtnOnClick()
