@@ -43,6 +43,7 @@ namespace Player
             BuildStore(main.transform);
             BuildCollection(main.transform);
             BuildMine(main.transform);
+            BuildAr(main.transform);
             GameObject share = Wiring.Root("ShareSDKCtrl", typeof(ShareSDKCtrl), typeof(ShareSDK), typeof(MobSDK));
             Start(main, Hints(), share, Wiring.Root("RectTranCapture", typeof(RectTranCapture)));
             // The store is the page shown first: its goods are made while it opens.
@@ -51,11 +52,12 @@ namespace Player
 
         // What each part of the app needs in its scene beyond the wiring rule (children read by index, widgets found by
         // path): the login page (Scenes.Login.cs), the store (Scenes.Store.cs), the collection (Scenes.Collection.cs),
-        // the Mine tab (Scenes.Mine.cs).
+        // the Mine tab (Scenes.Mine.cs), the AR page (Scenes.Ar.cs).
         static partial void BuildLogin(Transform login);
         static partial void BuildStore(Transform main);
         static partial void BuildCollection(Transform main);
         static partial void BuildMine(Transform main);
+        static partial void BuildAr(Transform main);
 
         /// <summary>Children that the code reads by index: path0..pathN-1, each with a widget inside.</summary>
         static void Rows(Transform parent, string path, int count, Type widget)

@@ -17,10 +17,12 @@ namespace Player
             Rows(goods, "IconList/icon", 2, typeof(Image));
             Hide(goods, "IconList");
             // The goods page and the banner page open from the store and scroll on their own object; both show long
-            // pictures copied from the scene's one template (a RawImage), the goods page its labels by index.
+            // pictures copied from the scene's one template (a RawImage). The goods page's info block (name, price,
+            // state, labels read by index) is what it moves to the top of its pictures.
             Transform info = Wiring.Child(main, "StoreUI/GoodsInfoPage", typeof(ScrollRect), typeof(GoodsInfoCtrl)).transform;
-            Rows(info, "LabelList/label", 5, typeof(Text));
-            Hide(info, "LabelList");
+            foreach (string text in new[] { "Name", "Price", "State" }) Wiring.Child(info, "GoodsInfo/" + text, typeof(Text));
+            Rows(info, "GoodsInfo/LabelList/label", 5, typeof(Text));
+            Hide(info, "GoodsInfo/LabelList");
             // Its own list and return button, not the like-named ones of the share page inside it.
             Wiring.Child(info, "Content", typeof(VerticalLayoutGroup));
             Wiring.Child(info, "ReturnBtn", typeof(Button));

@@ -135,8 +135,13 @@ namespace Player
             if (g.GetComponent<Text>() is Text x) return string.IsNullOrEmpty(x.text) ? null : $"\"{x.text}\"";
             if (g.GetComponent<RawImage>() is RawImage r) return Size(r.texture);
             if (g.GetComponent<Image>() is Image i) return Size(i.sprite?.texture);
+            // A 3D object: one with a collider (the AR marker, the ground) or a model read from an asset bundle.
+            if (g.GetComponent<Collider>() != null || g.transform.GetType() == typeof(Transform)) return Placed(g.transform);
             return null;
         }
+
+        static string Placed(Transform t) => $"[3d at {t.position}" + (t.localScale == Vector3.one ? "" : $" scale {t.localScale.x:0.##}")
+            + (t.localEulerAngles == Vector3.zero ? "" : $" turned {t.localEulerAngles}") + "]";
 
         static string Size(Texture t) => t == null ? "[image]" : $"[image {t.width}x{t.height}]";
     }

@@ -70,7 +70,7 @@ namespace SolleVel.Server
                 if (file == null)
                     Send(ctx, 404, "text/plain", Encoding.UTF8.GetBytes("no such file"));
                 else
-                    Send(ctx, 200, file.Value.type, file.Value.bytes, path.EndsWith(".apk") ? 20 : 1);
+                    Send(ctx, 200, file.Value.type, file.Value.bytes, path.EndsWith(".apk") ? 20 : path.EndsWith(".ab") ? 10 : 1);
                 return;
             }
             if (method == "api/imgcode")
@@ -95,7 +95,8 @@ namespace SolleVel.Server
 
         /// <summary>
         /// Writes the body in the given number of pieces, 0.1 s apart: an installation package comes over about two
-        /// seconds, as over a phone's network, so that the app's download progress can be seen.
+        /// seconds, an AR asset bundle (the big file of an AR item) over one, as over a phone's network, so that the
+        /// app's download progress can be seen.
         /// </summary>
         static void Send(HttpListenerContext ctx, int status, string type, byte[] body, int pieces = 1)
         {
