@@ -8,6 +8,7 @@ namespace Player
     {
         static partial void BuildStore(Transform main)
         {
+            // The store's scroll view is its first child; the list it lays out again is inside.
             Wiring.Child(main, "StoreUI/ScrollView", typeof(ScrollRect));
             Wiring.Child(main, "StoreUI/ScrollView/Content", typeof(VerticalLayoutGroup));
             Wiring.Child(main, "StoreUI/Templates/BannerItemTemplate", typeof(RawImage));
@@ -15,14 +16,14 @@ namespace Player
             Transform goods = Wiring.Child(main, "StoreUI/Templates/GoodsItemTemplate", typeof(GoodsItem)).transform;
             Rows(goods, "LabelList/label", 5, typeof(Text));
             Rows(goods, "IconList/icon", 2, typeof(Image));
-            Hide(goods, "IconList");
+            HideRows(goods, "IconList");
             // The goods page and the banner page open from the store and scroll on their own object; both show long
             // pictures copied from the scene's one template (a RawImage). The goods page's info block (name, price,
             // state, labels read by index) is what it moves to the top of its pictures.
             Transform info = Wiring.Child(main, "StoreUI/GoodsInfoPage", typeof(ScrollRect), typeof(GoodsInfoCtrl)).transform;
             foreach (string text in new[] { "Name", "Price", "State" }) Wiring.Child(info, "GoodsInfo/" + text, typeof(Text));
             Rows(info, "GoodsInfo/LabelList/label", 5, typeof(Text));
-            Hide(info, "GoodsInfo/LabelList");
+            HideRows(info, "GoodsInfo/LabelList");
             // Its own list and return button, not the like-named ones of the share page inside it.
             Wiring.Child(info, "Content", typeof(VerticalLayoutGroup));
             Wiring.Child(info, "ReturnBtn", typeof(Button));
@@ -34,7 +35,7 @@ namespace Player
         }
 
         /// <summary>Hides the rows under each list.</summary>
-        static void Hide(Transform parent, params string[] lists)
+        static void HideRows(Transform parent, params string[] lists)
         {
             foreach (string list in lists)
                 foreach (Transform row in parent.Find(list)) row.gameObject.SetActive(false);

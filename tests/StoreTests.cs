@@ -80,8 +80,9 @@ namespace Tests
         {
             OpenGoods(2);
             string screen = Shell.Screen();
+            // The info block sits on the first picture.
             foreach (string line in new[] { "LabelList/label1/Text \"AR\"", "Name \"星河·远航\"", "Price \"￥19.9\"", "State \"即将开售\n06.01 10:00:00\"" })
-                Assert.Contains(Page + line, screen);
+                Assert.Contains(Page + "Content/LongImgItemTemplate(Clone)/GoodsInfo/" + line, screen);
             Assert.Equal(2, screen.Split('\n').Count(l => l.StartsWith(Page + "Content/LongImgItemTemplate(Clone) [image 2x2]")));
             Assert.DoesNotContain("Main/MenuUI", screen);
             Assert.Contains(Log, l => l == "[video] play " + Path.Combine(Application.persistentDataPath, "pageres", "2", "goods2_video.mp4"));
