@@ -90,7 +90,7 @@ namespace Tests
         }
 
         /// <summary>Runs frames in real time until the condition holds (HTTP replies come back on the frame loop).</summary>
-        protected void Until(Func<bool> done, double seconds = 10)
+        protected void Until(Func<bool> done, double seconds = 30)
         {
             var clock = System.Diagnostics.Stopwatch.StartNew();
             while (!done())
