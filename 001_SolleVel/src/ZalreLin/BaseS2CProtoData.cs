@@ -4,6 +4,10 @@ namespace ZalreLin
 {
     public abstract class BaseS2CProtoData
     {
+        public string returnCode;
+
+        public string returnMsg;
+
         public bool success;
 
         public string code;
