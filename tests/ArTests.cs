@@ -51,7 +51,8 @@ namespace Tests
             string index = File.ReadAllText(Directory.GetFiles(DataDir, "*arfiletable", SearchOption.AllDirectories).Single());
             Assert.Contains("\"name\":\"model.ab\"", index);
 
-            // The marker stands on the ground, 20 to 39 below the camera, under the screen's centre.
+            // The marker stands on the ground, 20 to 39 below the camera, under the screen's centre, once the hand hint shows.
+            WaitFor("ArSceneUI/Hand [image]");
             Vector3 ground = Player.Shell.Named("ArSceneUI/ground").Single().transform.position;
             Vector3 marker = Player.Shell.Named("plane_Prefab(Clone)").Single().transform.position;
             Assert.InRange(ground.y, -39, -20);

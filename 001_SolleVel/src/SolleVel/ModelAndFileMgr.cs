@@ -14,6 +14,7 @@ namespace SolleVel
         Dictionary<string, ArFile> mArFileDic = new Dictionary<string, ArFile>();
         Dictionary<string, ModelResDownAndLoader> mModelResDownAndLoaderDic = new Dictionary<string, ModelResDownAndLoader>();
         ArFileInfo mArFileInfo = new ArFileInfo();
+        Dictionary<string, Action> mWaitCfgBundleDic = new Dictionary<string, Action>();
 
         string mArFileTableDir = string.Empty;
         string mArFileTablePath = string.Empty;
@@ -162,16 +163,14 @@ namespace SolleVel
                     mrdl.LoadTargetFile(afm, (string str) =>
                     {
                         af.configDic = Newtonsoft.Json.JsonConvert.DeserializeObject<ArResConfig>(str);
+                        if (mWaitCfgBundleDic.Remove(id, out Action waitingBundle)) waitingBundle();
                     });
                     break;
                 case "ab"://是ab 加载asset
                     if (fileIsRemarked) return;
                     mrdl.LoadTargetRes(afm, (AssetBundle asset) =>
                     {
-                        // The bundle is used only if the json config has already been read; the
-                        // loads are asynchronous, so the json module has to finish first or no
-                        // model is produced.
-                        if (af.configDic != null)
+                        Action makeModel = () =>
                         {
                             string asName = af.configDic.assetName;
                             GameObject go = (GameObject)asset.LoadAsset(asName);
@@ -180,7 +179,10 @@ namespace SolleVel
                             // Unload(false) frees the bundle but keeps the GameObject already
                             // loaded from it.
                             asset.Unload(false); //销毁断开与包体的连接
-                        }
+                        };
+                        // A bundle read before its json config waits for the config's callback.
+                        if (af.configDic != null) makeModel();
+                        else mWaitCfgBundleDic[id] = makeModel;
                     });
                     break;
                 default:
