@@ -96,6 +96,8 @@ namespace Tests
             Assert.Contains("ErrorTip/Text \"请输入手机号！\"", Shell.Execute("tap GetCodeBtn"));
             Shell.Execute("type PhoneInpt " + Phone);
             Assert.Contains("ErrorTip/Text \"请输入图形验证码！\"", Shell.Execute("tap GetCodeBtn"));
+            // Each tip hides three seconds after it was shown, even over a newer one: let these two hide first.
+            Run(3);
             SendSms("x" + LastPrinted("[server] imgcode "));
             Assert.Contains("ErrorTip/Text \"图形校验码有误\"", Shell.Screen());
 
