@@ -123,8 +123,6 @@ namespace SolleVel.Server
                 case "api/collect/giftSend": return GiftSend();
                 case "api/collect/giftOnline": return GiftOnline();
                 case "api/collect/GoodsOrder": return GoodsOrder();
-                case "api/collect/check": return CollectCheck();
-                case "api/collect/loadNftState": return LoadNftState();
                 default: throw new Fail("404", "未知接口：" + method);
             }
         }
@@ -384,21 +382,6 @@ namespace SolleVel.Server
                 sumCount = o.copy.goods.sumCount.ToString(), o.totalFee, state = DateTime.Now < o.doneAt ? -1 : 1,
                 o.type, o.from, o.target, o.createdAt,
             }).ToArray();
-        }
-
-        object CollectCheck()
-        {
-            string type = Need("type");
-            if (type != "nft" && type != "goods")
-                throw new Fail("10001", "参数 type 有误");
-            return new { };
-        }
-
-        object LoadNftState()
-        {
-            string nftid = Need("nftid");
-            Copy c = copies.FirstOrDefault(x => x.Nftid == nftid) ?? throw new Fail("12020", "藏品编号错误");
-            return new { nftid, isonline = c.OnlineState == 2 ? "1" : "0", giftable = c.Giftable ? "1" : "0", c.giftMessage };
         }
         #endregion
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AssetBundle: a bundle read from a file or from memory. Its content is not rebuilt (no
+// Stand-in for UnityEngine.AssetBundle: a bundle read from memory. Its content is not rebuilt (no
 // renderer): LoadAsset gives a new prefab-like GameObject named after the asset, outside every scene, ready for
 // Instantiate.
 using System.Collections.Generic;
@@ -10,16 +10,6 @@ namespace UnityEngine
     {
         readonly List<Object> loaded = new List<Object>();
         bool unloaded;
-
-        public static AssetBundle LoadFromFile(string path)
-        {
-            if (!File.Exists(path))
-            {
-                Debug.LogError("Unable to open archive file: " + path);
-                return null;
-            }
-            return new AssetBundle { name = Path.GetFileName(path) };
-        }
 
         public static AssetBundle LoadFromMemory(byte[] binary) => new AssetBundle { name = "" };
 

@@ -42,7 +42,6 @@ namespace UnityEngine
         internal float progressValue;
         public bool isDone => done;
         public float progress => done ? 1f : progressValue;
-        public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
         internal void Finish() { progressValue = 1f; done = true; completed?.Invoke(this); }
     }
@@ -51,13 +50,7 @@ namespace UnityEngine
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime => deltaTime;
-        public static float unscaledTime => time;
-        public static float realtimeSinceStartup => time;
-        public static float timeSinceLevelLoad => time - Engine.levelLoadTime;
         public static int frameCount { get; internal set; }
-        public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
     public static class Engine
@@ -70,7 +63,6 @@ namespace UnityEngine
         static readonly List<(float at, Action act)> timers = new List<(float, Action)>();
         static readonly List<Object> toDestroy = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
-        internal static float levelLoadTime;
         static readonly FrameContext context = new FrameContext();
         /// <summary>Where log lines and stand-in reports go; the player prints them after each command.</summary>
         public static Action<string> Output = Console.WriteLine;
@@ -276,7 +268,6 @@ namespace UnityEngine
         internal static void UnloadScenes()
         {
             foreach (GameObject root in Roots().Where(r => r.sceneName != null)) DestroyNow(root);
-            levelLoadTime = Time.time;
         }
 
         /// <summary>Destroys everything and resets time (a fresh start of the player, used by tests).</summary>
@@ -286,7 +277,7 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); timers.Clear(); toDestroy.Clear();
             awoken.Clear(); enabledCalled.Clear(); started.Clear();
             context.Clear();
-            Time.time = 0; Time.frameCount = 0; levelLoadTime = 0;
+            Time.time = 0; Time.frameCount = 0;
         }
 
         sealed class FrameContext : SynchronizationContext

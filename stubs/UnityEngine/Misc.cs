@@ -7,8 +7,6 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
-
     public static class Debug
     {
         public static void Log(object message) => Engine.Output(Convert.ToString(message));
@@ -18,8 +16,6 @@ namespace UnityEngine
         public static void LogError(object message) => Engine.Output("[error] " + message);
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Engine.Output("[exception] " + e);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 
@@ -43,21 +39,13 @@ namespace UnityEngine
         public static string persistentDataPath => Sub("persistent");
         public static string streamingAssetsPath => Sub("StreamingAssets");
         public static string dataPath => Sub("Assets");
-        public static string temporaryCachePath => Sub("cache");
         public static bool isPlaying { get; set; } = true;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
         public static string version { get; set; } = "1.0.0";
-        public static string productName => "Player";
-        public static string identifier => "com.example.player";
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         /// <summary>The network state the app reads; a test or the player's command can mark it unreachable.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static int targetFrameRate { get; set; } = 30;
-        public static bool runInBackground { get; set; }
         public static void OpenURL(string url) => Engine.Output("[OpenURL] " + url);
         public static void Quit() => Engine.Output("[Quit]");
-        public static event Action<string, string, LogType> logMessageReceived { add { } remove { } }
     }
 
     public static class PlayerPrefs
@@ -78,16 +66,12 @@ namespace UnityEngine
         static void Set(string key, object v) { Data[key] = JsonSerializer.SerializeToElement(v); Save(); }
         public static void SetString(string key, string v) => Set(key, v);
         public static void SetInt(string key, int v) => Set(key, v);
-        public static void SetFloat(string key, float v) => Set(key, v);
         public static string GetString(string key, string def = "") =>
             Data.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString() : def;
         public static int GetInt(string key, int def = 0) =>
             Data.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : def;
-        public static float GetFloat(string key, float def = 0f) =>
-            Data.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : def;
         public static bool HasKey(string key) => Data.ContainsKey(key);
         public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-        public static void DeleteAll() { Data.Clear(); Save(); }
         public static void Save() => System.IO.File.WriteAllText(File, JsonSerializer.Serialize(Data));
         /// <summary>Forgets the cached values so that the file is read again (a new data folder).</summary>
         public static void Reload() => data = null;
@@ -109,7 +93,6 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
         public static void DrawLine(Vector3 from, Vector3 to) => Engine.Output($"[gizmo line {Name(color)}] {from} -> {to}");
         public static void DrawSphere(Vector3 center, float radius) => Engine.Output($"[gizmo sphere {Name(color)}] {center} r={radius:F2}");
-        public static void DrawWireSphere(Vector3 center, float radius) => DrawSphere(center, radius);
         static string Name(Color c) =>
             c == Color.white ? "white" : c == Color.black ? "black" : c == Color.red ? "red" : c == Color.blue ? "blue"
             : c == Color.yellow ? "yellow" : c == Color.grey ? "grey" : c == Color.green ? "green" : c.ToString();
@@ -147,12 +130,6 @@ namespace UnityEngine
         public static int width { get; set; } = 1080;
         public static int height { get; set; } = 1920;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static bool autorotateToPortrait { get; set; } = true;
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; }
-        public static bool autorotateToLandscapeRight { get; set; }
-        public static int sleepTimeout { get; set; }
     }
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = LandscapeLeft }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 }

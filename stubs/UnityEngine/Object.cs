@@ -28,7 +28,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object o) => o is Object u ? this == u : o == null && destroyed;
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public int GetInstanceID() => GetHashCode();
         public override string ToString() => $"{name} ({GetType().Name})";
 
         public static void Destroy(Object o) => Destroy(o, 0f);
@@ -181,11 +180,7 @@ namespace UnityEngine
         }
         internal void SetParentRaw(Transform p) { _parent = p; p.children.Add(this); }
         public void SetAsLastSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
-        public void SetAsFirstSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(0, this); } }
-        public void SetSiblingIndex(int i) { if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(Math.Min(i, _parent.children.Count), this); } }
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
         public bool IsChildOf(Transform p) => this == p || (_parent != null && _parent.IsChildOf(p));
-        public void DetachChildren() { foreach (Transform c in children.ToList()) c.SetParent(null); }
 
         // Find by a child's name or a path of names ("A/B/C"), inactive children included, as in Unity.
         public Transform Find(string path)
@@ -236,8 +231,6 @@ namespace UnityEngine
         }
         public void LookAt(Vector3 target) { if ((target - position).sqrMagnitude > 0) rotation = Quaternion.LookRotation(target - position); }
         public void LookAt(Transform target) => LookAt(target.position);
-        public void Translate(Vector3 d) => position += d;
-        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
 
         public new T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public new T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -278,11 +271,6 @@ namespace UnityEngine
             corners[2] = TransformPoint(new Vector3(r.x + r.width, r.y + r.height, 0));
             corners[3] = TransformPoint(new Vector3(r.x + r.width, r.y, 0));
         }
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size)
-        {
-            if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size;
-        }
-        public enum Axis { Horizontal, Vertical }
     }
 
     public class Behaviour : Component
@@ -306,7 +294,6 @@ namespace UnityEngine
         public void StopAllCoroutines() => Engine.StopAllCoroutines(this);
         public void Invoke(string methodName, float time) =>
             Engine.Post(time, () => { if (this) Engine.CallMessage(this, methodName); });
-        public void CancelInvoke() { }
         public static void print(object message) => Debug.Log(message);
     }
 

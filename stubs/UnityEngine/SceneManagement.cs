@@ -10,7 +10,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
@@ -22,8 +21,6 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>The player's part: a scene's name and what builds its root objects.</summary>
         public static void Register(string name, Action build) { if (!builders.ContainsKey(name)) order.Add(name); builders[name] = build; }
-        public static IEnumerable<string> Registered => order;
-        public static int sceneCountInBuildSettings => order.Count;
         public static Scene GetActiveScene() => new Scene { name = active };
 
         public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
