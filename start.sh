@@ -12,7 +12,10 @@ else
   dotnet build Game.sln -v q -nologo > /dev/null
   bin() { find . -path "*/bin/Debug/net10.0/$1.dll" | head -1; }
 fi
-dotnet "$(bin Server)" "$port" &
+# The server's users, copies and orders live in the player's data folder: one data folder is one world.
+data="${UNITY_DATA_DIR:-PlayerData}"
+mkdir -p "$data"
+dotnet "$(bin Server)" "$port" "$data/server-state.json" &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
 export SOLLEVEL_SERVER="http://127.0.0.1:$port/tcs/"

@@ -2,7 +2,8 @@
 // on 127.0.0.1, not a rebuild of the real one. Requests "/tcs/<Method>?k=v" (GET, or POST with the values in the
 // query and/or a form body) are answered by Store in the envelope {success, code, message, data}; "/files/<name>"
 // serves the blank placeholder behind every url the replies hand out. One line per request goes to stdout.
-// Port: first argument, else the SOLLEVEL_SERVER_PORT environment variable, else 5080.
+// Port: first argument, else the SOLLEVEL_SERVER_PORT environment variable, else 5080. State file: the optional second
+// argument; without one the users, copies and orders live only as long as the process.
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -26,7 +27,7 @@ namespace SolleVel.Server
             int port = string.IsNullOrEmpty(portText) ? 5080 : int.Parse(portText);
             string root = $"http://127.0.0.1:{port}/";
             string dataPath = Path.Combine(AppContext.BaseDirectory, "data.json");
-            store = new Store(File.ReadAllText(dataPath), root + "files/");
+            store = new Store(File.ReadAllText(dataPath), root + "files/", args.Length > 1 ? args[1] : null);
             var listener = new HttpListener();
             listener.Prefixes.Add(root);
             listener.Start();
@@ -90,6 +91,7 @@ namespace SolleVel.Server
                 Console.WriteLine($"[server] fail {f.Code} {f.Message}");
                 reply = new { success = false, code = f.Code, message = f.Message, data = (object)null };
             }
+            store.Save();
             Send(ctx, 200, "application/json; charset=utf-8", JsonSerializer.SerializeToUtf8Bytes(reply, jsonOut));
         }
 

@@ -3,6 +3,7 @@
 // one method per api/... Method. Replies mirror the S2C_* classes of 001_SolleVel field by field.
 // Rules: a picture code is good for one api/vcode try; the last SMS code sent to a phone stays good for that phone
 // (login, gift, on-chain) until a new one is sent; a copy goes on chain OnChainSeconds after api/collect/giftOnline.
+// With a state file, users, copies and orders are read from it at start and written to it after each request.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -10,6 +11,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace SolleVel.Server
 {
@@ -76,6 +78,30 @@ namespace SolleVel.Server
         public DateTime doneAt;
     }
 
+    /// <summary>
+    /// What the state file holds; shared users and copies are written once and referred to, a goods by its id.
+    /// </summary>
+    public class Saved
+    {
+        public List<User> users;
+        public List<Copy> copies;
+        public List<Order> orders;
+    }
+
+    public class GoodsById : JsonConverter<GoodsSeed>
+    {
+        readonly Func<string, GoodsSeed> find;
+
+        public GoodsById(Func<string, GoodsSeed> find)
+        {
+            this.find = find;
+        }
+
+        public override GoodsSeed Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions options) => find(reader.GetString());
+
+        public override void Write(Utf8JsonWriter writer, GoodsSeed value, JsonSerializerOptions options) => writer.WriteStringValue(value.id);
+    }
+
     public class Store
     {
         const int OnChainSeconds = 5;
@@ -87,19 +113,37 @@ namespace SolleVel.Server
         readonly Dictionary<string, string> smsCodes = new Dictionary<string, string>();
         readonly List<Copy> copies = new List<Copy>();
         readonly List<Order> orders = new List<Order>();
+        readonly string statePath;
+        readonly JsonSerializerOptions stateJson;
         string imgCode;
         NameValueCollection q;
 
-        public Store(string json, string filesUrl)
+        public Store(string json, string filesUrl, string statePath = null)
         {
             seed = JsonSerializer.Deserialize<Seed>(json, new JsonSerializerOptions { IncludeFields = true, ReadCommentHandling = JsonCommentHandling.Skip });
             files = filesUrl;
+            this.statePath = statePath;
+            stateJson = new JsonSerializerOptions { IncludeFields = true, ReferenceHandler = ReferenceHandler.Preserve, Converters = { new GoodsById(Goods) } };
+            if (statePath != null && System.IO.File.Exists(statePath))
+            {
+                Saved saved = JsonSerializer.Deserialize<Saved>(System.IO.File.ReadAllText(statePath), stateJson);
+                saved.users.ForEach(Add);
+                copies.AddRange(saved.copies);
+                orders.AddRange(saved.orders);
+                return;
+            }
             foreach (User u in seed.users)
             {
                 Add(u);
                 foreach (string id in u.copies ?? new string[0])
                     Issue(Goods(id), u);
             }
+        }
+
+        public void Save()
+        {
+            if (statePath != null)
+                System.IO.File.WriteAllText(statePath, JsonSerializer.Serialize(new Saved { users = users, copies = copies, orders = orders }, stateJson));
         }
 
         public object Call(string method, NameValueCollection query)
