@@ -10,13 +10,6 @@ namespace Tests
     /// <summary>The AR view of an owned item, opened from its collection row.</summary>
     public class ArTests : ServerTest
     {
-        string WaitFor(string text)
-        {
-            string screen = null;
-            Until(() => (screen = Shell.Execute("screen")).Contains(text));
-            return screen;
-        }
-
         /// <summary>Taps the row's AR button and waits for the marker; returns the download percentages shown meanwhile.</summary>
         List<int> OpenAr(string goods)
         {

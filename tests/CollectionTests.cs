@@ -13,13 +13,6 @@ namespace Tests
     {
         const string A = "13800000001", B = "13800000002";
 
-        string WaitFor(string text)
-        {
-            string screen = null;
-            Until(() => (screen = Shell.Execute("screen")).Contains(text));
-            return screen;
-        }
-
         /// <summary>Opens the collection tab (after logging in, if a phone is given) and the item page of the goods.</summary>
         string OpenItem(string phone, string goods)
         {

@@ -18,11 +18,11 @@ namespace Tests
         {
             LogIn(phone);
             Shell.Execute("tap MineBtn");
-            return WaitFor("MineUI/UID \"UID:");
+            return WaitForMatch("MineUI/UID \"UID:");
         }
 
         /// <summary>The screen once it shows the text (a regular expression).</summary>
-        string WaitFor(string pattern)
+        string WaitForMatch(string pattern)
         {
             string screen = null;
             Until(() => System.Text.RegularExpressions.Regex.IsMatch(screen = Shell.Execute("screen"), pattern));
@@ -46,7 +46,7 @@ namespace Tests
         public void TheMinePageShowsTheUserItsStateAndEnergy()
         {
             OpenMine(A);
-            string screen = WaitFor("MineUI/EnergyText \"能量值：100\"");
+            string screen = WaitForMatch("MineUI/EnergyText \"能量值：100\"");
             Assert.Contains("MineUI/Header [image 2x2]", screen);
             Assert.Contains("MineUI/UserName \"藏家甲\"", screen);
             Assert.Contains("MineUI/IsCertification \"已认证\"", screen);
@@ -80,7 +80,7 @@ namespace Tests
             Assert.Contains("AccountSettingsPage/Header [image 2x2]", screen);
             Assert.Contains("text_content \"确定要退出登录吗？\"", Shell.Execute("tap LogoutBtn"));
             Shell.Execute("tap yes");
-            WaitFor("== screen: Login");
+            WaitForMatch("== screen: Login");
             Until(() => ServerText.Contains("api/logout topopenid=openid-100001"));
             Assert.False(PlayerPrefs.HasKey("SaveLoginData"));
         }
@@ -106,7 +106,7 @@ namespace Tests
             LogIn(B);
             Assert.Contains("MenuUI/IdVertifyTip/Go2IdVertifyBtn", Shell.Execute("screen"));
             Shell.Execute("tap MineBtn");
-            Assert.Contains("IsCertification \"未认证\"", WaitFor("MineUI/UID \"UID:"));
+            Assert.Contains("IsCertification \"未认证\"", WaitForMatch("MineUI/UID \"UID:"));
             Assert.Contains("SubmitVertifyPage/SubmitBtn", Shell.Execute("tap SetIDBtn"));
             // Empty name, then empty id: refused without a request.
             Submit("", "110105194912310021");
@@ -118,7 +118,7 @@ namespace Tests
             foreach (string back in new[] { "VerifyFailedPage/ReturnBtn", "ReVerifyBtn" })
             {
                 Submit("李四", "110105194912310021");
-                string failed = WaitFor("VerifyFailedPage/IDText \"110105194912310021\"");
+                string failed = WaitForMatch("VerifyFailedPage/IDText \"110105194912310021\"");
                 Assert.Contains("VerifyFailedPage/NameText \"李四\"", failed);
                 Assert.Contains("text_content \"身份证号码校验未通过\"", failed);
                 Shell.Execute("tap yes");
@@ -126,7 +126,7 @@ namespace Tests
             }
             // A valid id: the finished page, the Mine label turns verified, and the store no longer shows the strip.
             Submit("李四", "11010519491231002X");
-            string done = WaitFor("VerifyFinishPage/ID \"11010519491231002X\"");
+            string done = WaitForMatch("VerifyFinishPage/ID \"11010519491231002X\"");
             Assert.Contains("VerifyFinishPage/Name \"李四\"", done);
             Assert.Contains("MineUI/IsCertification \"已认证\"", done);
             // Verified: the finished page at once.
@@ -141,14 +141,14 @@ namespace Tests
         {
             OpenMine(A);
             Shell.Execute("tap InviteFriendBtn");
-            WaitFor("Explain_text \"邀请好友注册星河藏馆，一起收藏数字藏品。\"");
+            WaitForMatch("Explain_text \"邀请好友注册星河藏馆，一起收藏数字藏品。\"");
             string friends = Shell.Execute("tap FirendsListBtn");
             Assert.Contains("FirendInfoItem(Clone)/Phone_text \"13800000002\"", friends);
             Assert.Contains("FirendInfoItem(Clone)/State/unverified \"未认证\"", friends);
             Assert.DoesNotContain("NoFirendsTips_img", friends);
 
             Shell.Execute("tap InviteBtn");
-            string poster = WaitFor(@"QrCode_img \[image 256x256\]");
+            string poster = WaitForMatch(@"QrCode_img \[image 256x256\]");
             Assert.Contains("InviteQrCodePage/Adv_img [image 2x2]", poster);
             Assert.DoesNotContain("InviteListPage", poster);
             var qr = (Texture2D)Player.Shell.Named("QrCode_img").Single().GetComponent<RawImage>().texture;
@@ -169,7 +169,7 @@ namespace Tests
         {
             OpenMine(B);
             Shell.Execute("tap InviteFriendBtn");
-            WaitFor("Explain_text");
+            WaitForMatch("Explain_text");
             string screen = Shell.Execute("tap FirendsListBtn");
             Assert.Contains("NoFirendsTips_img [image]", screen);
             Assert.DoesNotContain("FirendInfoItem", screen);
@@ -183,17 +183,17 @@ namespace Tests
             Assert.Contains("AboutUsInfoPage/ReturnBtn", Shell.Execute("tap AboutSolleVelBtn"));
             Assert.DoesNotContain("AboutUsInfoPage", Shell.Execute("tap AboutUsInfoPage/ReturnBtn"));
             Shell.Execute("tap VersionUpdateBtn");
-            WaitFor("text_hint \"当前已是最新版本！\"");
+            WaitForMatch("text_hint \"当前已是最新版本！\"");
             // An older build is offered the update and shows the download's progress.
             Application.version = "0.9.0";
             Shell.Execute("tap VersionUpdateBtn");
-            WaitFor("text_content \"发现新版本");
+            WaitForMatch("text_content \"发现新版本");
             Shell.Execute("tap yes");
-            Assert.Contains("text_progressHint \"正在更新...\"", WaitFor("text_progressB \"[1-9][0-9]*%\""));
+            Assert.Contains("text_progressHint \"正在更新...\"", WaitForMatch("text_progressB \"[1-9][0-9]*%\""));
             // A server that cannot be reached.
             Environment.SetEnvironmentVariable("SOLLEVEL_SERVER", "http://127.0.0.1:1/tcs/");
             Shell.Execute("tap VersionUpdateBtn");
-            WaitFor("text_hint \"请求失败：请求服务器失败！发生未知错误。\"");
+            WaitForMatch("text_hint \"请求失败：请求服务器失败！发生未知错误。\"");
         }
     }
 }

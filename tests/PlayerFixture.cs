@@ -100,5 +100,13 @@ namespace Tests
                 Shell.Frame(0.02f);
             }
         }
+
+        /// <summary>The screen once it shows the text.</summary>
+        protected string WaitFor(string text)
+        {
+            string screen = null;
+            Until(() => (screen = Shell.Execute("screen")).Contains(text));
+            return screen;
+        }
     }
 }
