@@ -92,10 +92,10 @@ namespace Tests
             Shell.Execute("tap GiveBtn");
             WaitFor("text_content \"已提交成功，请耐心等待，进度请查看订单详情。\"");
             Shell.Execute("tap yes");
-            Shell.Execute("tap CollectionInfoScrollPage/ReturnBtn");
-            Shell.Execute("tap StoreBtn");
-            Shell.Execute("tap CollectionBtn");
-            Assert.DoesNotContain("CollectionsList/", WaitFor("NoCollectionTip/EnterStoreBtn"));
+            // The item page closes and the collection is asked for again: the given copy is gone.
+            string emptied = WaitFor("NoCollectionTip/EnterStoreBtn");
+            Assert.DoesNotContain("CollectionInfoScrollPage", emptied);
+            Assert.DoesNotContain("CollectionsList/", emptied);
             Assert.Contains("MenuUI/StoreBtn [button disabled]", Shell.Execute("tap EnterStoreBtn"));
 
             // The receiver: the gift among the 转赠 orders, a row opens its detail page and return closes it.

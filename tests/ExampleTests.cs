@@ -30,6 +30,7 @@ namespace Tests
             Assert.Contains("GameLogin/v_prefab/Input/Tag/Staff /obj_staffMask [button]", Shell.Screen());
             Assert.DoesNotContain("inpt_jobId", Shell.Screen());
             Assert.Contains("Input/text_err \"您无权登录，请切回员工类型登录\"", Shell.Execute("tap btn_login"));
+            Assert.Equal(SolleVel.LoginState.None, SolleVel.GameLoginData.State);
 
             Shell.Execute("tap obj_staffMask");
             Assert.Contains("Input/obj_jobId/inpt_jobId [input]", Shell.Screen());
@@ -37,6 +38,7 @@ namespace Tests
             Run(0.1f);
             string screen = Shell.Screen();
             Assert.Contains("== screen: Home ==", screen);
+            Assert.Equal(SolleVel.LoginState.Login, SolleVel.GameLoginData.State);
             foreach (string b in new[] { "btn_home", "btn_setting", "btn_shop", "btn_collection" })
                 Assert.Contains("Home/v_prefab/Bottom/obj_btngroup/" + b + " [button]", screen);
         }

@@ -284,10 +284,10 @@ public class ArSceneUICtrl: BaseUICtrl
     }
     IEnumerator WaiteShowHandle(bool state)
     {
-        // The hand hint appears only 1.5 s after entering, and it appears even if a model has
-        // already been placed in the meantime.
+        // The hand hint appears only 1.5 s after entering, unless a model has already been placed
+        // in the meantime.
         yield return new WaitForSeconds(1.5f);
-        SetHandState(state);
+        if (!mTouchTheme) SetHandState(state);
     }
 
 

@@ -36,8 +36,9 @@ public class CollectionInfoCtrl : BaseUICtrl
 
 	private void GivePage_giveSucessAction()
 	{
-		// After a successful gift, the page reloads with the same collectionItemData.
-		OnOpen(collectionItemData);
+		// After a successful gift, the page closes and the collection reloads the owner's list.
+		Close();
+		UIMgr.Inst.OpenUI(UIName.CollectionUI);
 	}
 
 	private void ShareBtnOnClick()

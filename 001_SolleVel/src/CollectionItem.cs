@@ -10,6 +10,8 @@ public class CollectionItem : BaseUICtrl, IObj
 {
     private CollectionItemView view;
     MallDataMgr mdMgr;
+    //当前显示的藏品，图片回调只对它生效
+    S2C_CollectList_Data.S2C_Data mCollectionData;
     public void OnCreate()
     {
         mdMgr = AppDataMgr.Inst.mdMgr;
@@ -20,6 +22,7 @@ public class CollectionItem : BaseUICtrl, IObj
     {
         CollectionItemData data = initData as CollectionItemData;
         S2C_CollectList_Data.S2C_Data collectionData = data.itemData;
+        mCollectionData = collectionData;
         // Listeners are cleared first, because a pooled item would otherwise fire handlers left
         // over from its previous data.
         view.EnterBtn.onClick.RemoveAllListeners();
@@ -46,11 +49,11 @@ public class CollectionItem : BaseUICtrl, IObj
         transform.gameObject.name = collectionData.goods.name;
         view.Name.text = collectionData.goods.name;
         mdMgr.LoadIcoImgFile(collectionData.goods.id, collectionData.goods.img, 
-                        (Texture2D texture)=> { view.Preview.texture = texture;});
+                        (Texture2D texture)=> { if (mCollectionData == collectionData) view.Preview.texture = texture;});
 
         view.CompanyName.text = collectionData.goods.publisher;
         mdMgr.LoadIcoImgFile(collectionData.goods.id, collectionData.goods.publisherimg,
-                        (Texture2D texture) => { view.CompanyIcon.texture = texture; });
+                        (Texture2D texture) => { if (mCollectionData == collectionData) view.CompanyIcon.texture = texture; });
 
 
         // Shows how many copies the user owns, which is the number of entries in list.

@@ -2,6 +2,7 @@ using QFramework;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -115,8 +116,8 @@ namespace SolleVel
 
         async Task CalTotalProgressToShow()
         {
-            // The loop ends when hasDownload is cleared, for example by a local load, or when
-            // progress reaches the threshold.
+            // The loop ends when hasDownload is cleared, for example by a local load, when
+            // progress reaches the threshold, or when no file is downloading any more.
             while (mSingleDownAndLoaderDic.Count > 0 && hasDownload)
             {
                 float currCount = 0;
@@ -131,9 +132,9 @@ namespace SolleVel
                 // mTotalLen of 0 gives NaN or infinity here.
                 float temp = currCount / mTotalLen;
                 mCurDownLoadProgress?.Invoke(temp);
-                // Progress stops at 97.5% rather than 100%, so a small shortfall in the byte
-                // counts does not leave the loop running forever.
-                if (temp >= 0.975f)
+                // Progress stops at 97.5% rather than 100%; a failed file or a length of 0 never
+                // gets there, so the loop also ends once every download has finished.
+                if (temp >= 0.975f || !mSingleDownAndLoaderDic.Values.Any((ModelSingleDownAndLoader m) => m.isDownLoading))
                 {
                     hasDownload = false;
                     break;
@@ -181,15 +182,14 @@ namespace SolleVel
 
         public string GetFileType(string fielName)
         {
-            // Only the part after the first dot is returned, so "a.b.png" gives "b" and is not
-            // loaded as a texture.
+            // The part after the last dot is returned, so "a.b.png" gives "png".
             string[] arr = fielName.Split('.');  //默认只有后缀名
             if (arr.Length <= 1)
             {
                 // A name without a dot is taken to be an asset bundle.
                 return "ab"; //如果没找到后缀名 默认为ab文件
             }
-            return arr[1];
+            return arr[arr.Length - 1];
         }
 
         private static bool IsPathInsideDir(string dir, string path)
@@ -254,11 +254,15 @@ namespace SolleVel
                 isDownLoading = true;
                 mAsyncResourceUD.ResourceDownloadCompleted += (error, args) =>
                 {
+                    isDownLoading = false;
                     if (!error)
                     {
-                        // Only successful downloads trigger the callback, and finishAction is
-                        // never called.
                         downloadAction?.Invoke();
+                    }
+                    else
+                    {
+                        // A failed download calls finishAction with no bundle.
+                        finishAction?.Invoke(null);
                     }
                 };
                 await mAsyncResourceUD.DownLoadRemoteFile(url, savePath);

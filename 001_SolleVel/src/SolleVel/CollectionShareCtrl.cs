@@ -57,7 +57,8 @@ namespace SolleVel
 			view.NameText.text = p.name;
 
 			// The capture runs after the texts above are set, so the picture holds this item's
-			// data; the file path it gives is kept for saving later.
+			// data; the file path it gives is kept for saving later, and until then there is none.
+			imgPath = null;
 			SingletonMono<RectTranCapture>.Inst.Capture(view.Content, (picPath) =>
 			{
 				imgPath = picPath;

@@ -19,8 +19,8 @@ namespace SolleVel
         public CoroutineWrapper StartCoroutineWrapper(IEnumerator enumerator)
         {
             CoroutineWrapper item = new CoroutineWrapper(enumerator);
-            // Wrappers leave this list only through StopCoroutineWrapper, so ones that finish on
-            // their own stay listed.
+            // Wrappers leave this list through StopCoroutineWrapper, which they also call when
+            // they finish on their own.
             currentIterators.Add(item);
             item.Start();
             return item;

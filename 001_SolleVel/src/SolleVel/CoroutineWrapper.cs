@@ -28,6 +28,7 @@ namespace SolleVel
         {
             yield return enumerator;
             Running = false;
+            CoroutineMgr.Inst.StopCoroutineWrapper(this);
         }
     }
 }

@@ -102,6 +102,7 @@ namespace SolleVel
                 SetErrData("您无权登录，请切回员工类型登录");
                 return;
             }
+            GameLoginData.State = LoginState.Login;
             StartCoroutine(OpenModuleCoreScene());
         }
 

@@ -34,6 +34,7 @@ namespace SolleVel
         /// </summary>
         protected override void OnEnable()
         {
+            base.OnEnable();
             canUpdate = true;
             count = 0;
         }

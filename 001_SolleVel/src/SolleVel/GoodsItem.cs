@@ -21,6 +21,9 @@ namespace SolleVel
         RectTransform parentRect;
 
         MallDataMgr mdMgr;
+
+        //当前显示的商品，图片回调只对它生效
+        S2C_GoodsList_Data.CurrentPageData mGoodsData;
         public void OnCreate()
         {
             mdMgr = Singleton<AppDataMgr>.Inst.mdMgr;
@@ -50,6 +53,7 @@ namespace SolleVel
         {
             GoodsItemData goodsItemData = initData as GoodsItemData;
             S2C_GoodsList_Data.CurrentPageData goodsData = goodsItemData.itemData;
+            mGoodsData = goodsData;
 
             //设置商品相关的所有数据（售空，开售，即将开售一系列状态之间的转换）
             GoodsState goodsState;
@@ -104,14 +108,14 @@ namespace SolleVel
             //商品相应的信息，如名称，标签，价格，设计商logo图等（因为网上下载图的等待时间不同，会有商品对应其他图的情况）
             view.NameText.text = goodsData.name;
             view.PriceText.text = "￥" + (goodsData.price / SysConst.PriceConvert).ToString();
-            // Image loads finish asynchronously, so on a reused item a late callback can put an
-            // earlier goods' image in place.
+            // Image loads finish asynchronously, so a late callback for goods this reused item no
+            // longer shows is dropped.
             mdMgr.LoadIcoImgFile(goodsData.id, goodsData.img, (Texture2D texture) => {
-                view.PreviewImg.texture = texture;
+                if (mGoodsData == goodsData) view.PreviewImg.texture = texture;
             });
             view.CompanyText.text = goodsData.publisher;
             mdMgr.LoadIcoImgFile(goodsData.id, goodsData.publisherimg, (Texture2D texture) => {
-                view.CompanyIcon.texture = texture;
+                if (mGoodsData == goodsData) view.CompanyIcon.texture = texture;
             });
             string[] strArr = goodsData.labels.Split(',');
             for (int i = 0; i < strArr.Length; i++)

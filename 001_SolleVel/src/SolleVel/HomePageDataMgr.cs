@@ -127,7 +127,7 @@ namespace SolleVel
                 }
             }
             // Only one finish callback is kept. A second call before the downloads finish replaces
-            // the first caller's callback.
+            // the first caller's batch, whose late callbacks are then dropped.
             mDownloadFinish = action;
             DownloadBannerRes();
         }
@@ -137,15 +137,17 @@ namespace SolleVel
         /// </summary>
         private void DownloadBannerRes()
         {
-            // The counter restarts on every call, but callbacks from an earlier batch still
-            // increment it, so the finish can fire early.
+            // The counter restarts on every call, and callbacks from an earlier batch are dropped, so
+            // they can neither fire the finish early nor miscount.
             mCount = 0;
+            Action finish = mDownloadFinish;
             for (int i = 0; i < mBannerDataList.Count; i++)
             {
                 string downLoadUrl = mBannerDataList[i].img;
                 string root = GetRoot(downLoadUrl);
                 Singleton<PageFileResMgr>.Inst.LoadLocalImgFile(root, downLoadUrl, (tex,downLoadUrl) => 
                 {
+                    if (finish != mDownloadFinish) return;
                     BannerModule bannerTarget = null;
                     // Matching is by texture reference, so a cached texture returned twice does
                     // not add a duplicate module.
@@ -212,6 +214,8 @@ namespace SolleVel
                     NextBanner nextBanner = new NextBanner();
                     nextBanner.img = tex;
                     nextBanner.url = downLoadUrl;
+                    // A repeated request replaces the earlier entry for the same url.
+                    parentTargetList.RemoveAll((a) => a.url == downLoadUrl);
                     parentTargetList.Add(nextBanner);
                     mMuitePicDic[parentUrl]= parentTargetList;
 

@@ -22,7 +22,7 @@ namespace SolleVel
                 if (mHeadPic == null)
                 {
                     string remoteUrlPath = userLoginData.headpic;
-                    LoginResInfo(remoteUrlPath);
+                    LoginResInfo(remoteUrlPath, tex => mHeadPic = tex);
                 }
                 return mHeadPic;
             }
@@ -77,7 +77,7 @@ namespace SolleVel
         
         public void SetData(S2C_Login_Data.S2C_Data _loginData){
             this.userLoginData = _loginData;
-            LoginResInfo(userLoginData.headpic); 
+            LoginResInfo(userLoginData.headpic, tex => mHeadPic = tex); 
             LoginInfoSaveToPrefab();
         }
 
@@ -148,9 +148,9 @@ namespace SolleVel
                 // Rewrites the absolute persistent path into the form PathUtil returns before
                 // reading it.
                 path = path.Replace(Application.persistentDataPath, PathUtil.GetPersistentDataPath());
-                // Every load replaces mHeadPic, whichever url was requested.
-                mHeadPic = await ur.ReadTexture2D(path);
-                action?.Invoke(mHeadPic);
+                // Only the user's own avatar requests set mHeadPic, through their action.
+                Texture2D tex = await ur.ReadTexture2D(path);
+                action?.Invoke(tex);
             }
         }
 

@@ -215,6 +215,8 @@ namespace SolleVel
         /// <returns></returns>
         public string CombinePath(string url,string dir){
             Debug.LogWarning("这里注意判断下是否为空null");
+            // A missing url has no local path.
+            if (url == null) return null;
             // A comma means several urls, and each one is combined with dir.
             if(url.Contains(","))
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace SolleVel
@@ -72,8 +73,7 @@ namespace SolleVel
         }
 
         /// <summary>
-        /// Only the instantiated model is destroyed here; textures in targetTexFile stay alive
-        /// after the entry is removed.
+        /// The instantiated model and the loaded textures are destroyed with the entry.
         /// </summary>
         public void DelArRes(string id)
         {
@@ -83,6 +83,10 @@ namespace SolleVel
                 if (arFile != null && arFile.targetFile != null)
                 {
                     UnityEngine.Object.DestroyImmediate(arFile.targetFile);//删除目标实例
+                }
+                foreach (var packet in arFile.targetTexFile)
+                {
+                    if (packet.Value != null) UnityEngine.Object.DestroyImmediate(packet.Value);
                 }
 
                 //要从字典中清除
@@ -135,10 +139,10 @@ namespace SolleVel
             if (isNew)
             {
                 string url = afm.data.path;
-                // Find returns null when the cached entry has no module with this url, and reading
-                // .data on it then throws.
-                string localMd5 = af.fileInfo.arFileList.Find((ArFileModule a) => { return a.data.path == url; }).data.md5;
-                fileIsRemarked = afm.data.md5 != localMd5; //true  为文件修改过
+                // An entry made by an earlier module of this load has no file list yet, and then
+                // there is nothing to compare with.
+                ArFileModule localAfm = af.fileInfo?.arFileList.Find((ArFileModule a) => { return a.data.path == url; });
+                fileIsRemarked = localAfm != null && afm.data.md5 != localAfm.data.md5; //true  为文件修改过
             }
 
             string fileName = afm.data.name;
@@ -229,8 +233,8 @@ namespace SolleVel
         /// </summary>
         void GetFileInfoConfig()
         {
-            // Every module is appended to its id's fileInfo, so calling this more than once adds
-            // duplicate modules to the same entries.
+            // Each module takes the place of the one with the same save path in its id's fileInfo,
+            // so calling this again after each download adds no duplicates.
             List<ArFileModule> afmList = mArFileInfo.arFileList;
             //最开始加载需要加载到一个数据结构中去
             for (int i = 0; i < afmList.Count; i++)
@@ -242,6 +246,7 @@ namespace SolleVel
                 {
                     arf.fileInfo = new ArFileInfo();
                 }
+                arf.fileInfo.arFileList.RemoveAll((ArFileModule a) => { return a.savePath == afm.savePath; });
                 arf.fileInfo.arFileList.Add(afm);
                 mArFileDic[id] = arf;
                 // Only json configs are read at start-up; textures and bundles load when the
@@ -288,6 +293,7 @@ namespace SolleVel
             ModelResDownAndLoader mrdl = CreateOrGetDownloader(id);
             mrdl.hasDownload = false;
             ArFileModule afm = null;
+            bool loaded = false;
             mrdl.AddDataToCollectAndDownload(id, dataArr, (ArFileModule arFileModel) =>
             {
                 afm = arFileModel;
@@ -305,11 +311,11 @@ namespace SolleVel
                             tempList.Add(module);
                         }
                     }
-                    // Loading starts only when every entry of dataArr has a matching md5 in the
-                    // index, that is after the last file is done; duplicate md5s in dataArr keep
-                    // the counts apart, so loading never starts.
-                    if (tempList.Count == dataArr.Length)
+                    // Loading starts once, when every distinct md5 of dataArr has a matching entry in
+                    // the index, that is after the last file is done.
+                    if (!loaded && tempList.Count == dataArr.Select((S2C_GoodsFile_Data.S2C_Data d) => d.md5).Distinct().Count())
                     {
+                        loaded = true;
                         BatchLoadFileWithCfg(tempList, loadAction);
                     }
                 }
@@ -324,9 +330,8 @@ namespace SolleVel
         /// <param name="afm"></param>
         void RemInfoAfterDownload(ArFileModule afm)
         {
-            // The entry is matched by md5, so a file with new content is added as a new entry
-            // rather than replacing the old one.
-            int fileInfoIndex = mArFileInfo.arFileList.FindIndex((ArFileModule a) => { return a.data.md5 == afm.data.md5; });
+            // The entry is matched by save path, so a file with new content replaces the old entry.
+            int fileInfoIndex = mArFileInfo.arFileList.FindIndex((ArFileModule a) => { return a.savePath == afm.savePath; });
             if (fileInfoIndex < 0)
             {
                 mArFileInfo.arFileList.Add(afm);

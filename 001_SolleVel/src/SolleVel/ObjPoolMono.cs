@@ -49,7 +49,7 @@ namespace SolleVel
             for (int i = parent.childCount - 1; i >= 0; i--)
             {
                 var item = parent.GetChild(i).GetComponent<T>();
-                Recycle(item);
+                if (item != null) Recycle(item);
             }
         }
         public void SetUsingList(System.Action<T> action)

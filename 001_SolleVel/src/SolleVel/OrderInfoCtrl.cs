@@ -68,8 +68,7 @@ namespace SolleVel
                             break;
                     }
                     view.WindUpOrderInfo.windUpResultText.text = str;
-                    // This overwrites the labelled time text set above with the raw value.
-                    view.WindUpOrderInfo.orderTimeText.text = data.createdAt;
+                    view.WindUpOrderInfo.orderTimeText.text = "订单时间：" + data.createdAt;
                     break;
             }
             base.OnOpen(uiData);

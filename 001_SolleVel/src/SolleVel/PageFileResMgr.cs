@@ -26,8 +26,8 @@ namespace SolleVel
         }
 
         /// <summary>
-        /// The textures are destroyed but the dictionary is not cleared, so later lookups can
-        /// return destroyed entries.
+        /// The textures are destroyed and the dictionary is cleared, so later lookups load them
+        /// again.
         /// </summary>
         void ClearImgRes()
         {
@@ -38,6 +38,7 @@ namespace SolleVel
                     UnityEngine.Object.DestroyImmediate(item.Value);
                 }
             }
+            mImgDic.Clear();
         }
 
         /// <summary>
@@ -93,9 +94,9 @@ namespace SolleVel
                                 Directory.CreateDirectory(dir);
                             }
 
-                            // The handlers pile up on the one downloader, so each later completion
-                            // event also runs every handler added before it for this collection.
-                            asyncResourceUD.ResourceDownloadCompleted += (bool error, ResourceDownloadCompletedEventArgs args) =>
+                            // Each handler is taken off the one downloader after its file, so a later
+                            // completion runs only its own.
+                            ResourceDownloadCompletedEventHandle onCompleted = (bool error, ResourceDownloadCompletedEventArgs args) =>
                             {
                                 if (!error)
                                 {
@@ -106,7 +107,9 @@ namespace SolleVel
                                     FileUtil.DeleteFile(args.LocalUrl);
                                 }
                             };
+                            asyncResourceUD.ResourceDownloadCompleted += onCompleted;
                             await asyncResourceUD.DownLoadRemoteFile(tUrl, tPath);
+                            asyncResourceUD.ResourceDownloadCompleted -= onCompleted;
                         }
                     }
                     else
@@ -131,7 +134,7 @@ namespace SolleVel
                             Directory.CreateDirectory(dir);
                         }
 
-                        asyncResourceUD.ResourceDownloadCompleted += (bool error, ResourceDownloadCompletedEventArgs args) =>
+                        ResourceDownloadCompletedEventHandle onCompleted = (bool error, ResourceDownloadCompletedEventArgs args) =>
                         {
                             if (!error)
                             {
@@ -142,7 +145,9 @@ namespace SolleVel
                                 FileUtil.DeleteFile(args.LocalUrl);
                             }
                         };
+                        asyncResourceUD.ResourceDownloadCompleted += onCompleted;
                         await asyncResourceUD.DownLoadRemoteFile(tUrl, tPath);
+                        asyncResourceUD.ResourceDownloadCompleted -= onCompleted;
                     }
                 }
             }
@@ -151,9 +156,12 @@ namespace SolleVel
 
         public void ClearTargetGoodsDetailData(string targetId)
         {
-            // The id is used as a list index, not matched against resId, so it only works when ids
-            // equal list positions; non-numeric ids throw.
-            int index = int.Parse(targetId);
+            int index = mResCollectList.FindIndex(a => a.resId == targetId);
+            if (index < 0)
+            {
+                Debug.LogWarning("不存在这个" + targetId + "的信息");
+                return;
+            }
             List<ResFile> tempList = mResCollectList[index].resImgFileList;
             for (int i = 0; i < tempList.Count; i++)
             {
@@ -402,6 +410,11 @@ namespace SolleVel
             // totalUrl must be registered as a single ResFile whose filePath lists the same number
             // of paths as the url list.
             string totalPath = GetLocalPath(id, totalUrl);
+            if (totalPath == null)
+            {
+                Debug.LogWarning("资源错误，请检查 !");
+                return;
+            }
 
             string[] urlArr = totalUrl.Split(',');
             string[] pathArr = totalPath.Split(',');

@@ -35,6 +35,7 @@ namespace SolleVel
             textureTwo.Apply();
 
             var bytes = textureTwo.EncodeToPNG();
+            Destroy(textureTwo);
             // The file name is fixed, so each capture overwrites the last one. The callback
             // receives this path.
             var path = Application.persistentDataPath + "/CollectionShare.png";

@@ -59,6 +59,7 @@ namespace SolleVel.UI
         /// </summary>
         protected override void OnEnable()
         {
+            base.OnEnable();
             interactable = true;
             text.text = btnName;
             text.color = Color.white;
