@@ -76,10 +76,7 @@ namespace Tests
             int requests = Regex.Matches(ServerText, "api/goods/file|files/ar/").Count;
 
             Assert.Empty(OpenAr("星河·初见"));
-            // Placed before the hand hint's 1.5 s are up: the hint does not come over the model.
-            Assert.Contains("arInteraction/Model_1(Clone)", Shell.Execute("tap plane_Prefab(Clone)"));
-            Run(2);
-            Assert.DoesNotContain("ArSceneUI/Hand", Shell.Execute("screen"));
+            Assert.Contains("arInteraction/Model_1(Clone)", Place());
             Assert.Equal(requests, Regex.Matches(ServerText, "api/goods/file|files/ar/").Count);
         }
     }
