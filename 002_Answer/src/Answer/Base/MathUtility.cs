@@ -54,8 +54,8 @@ namespace Answer.Base
             // The z of the cross product is positive when to lies counterclockwise of from, e.g.
             // right to up gives +90. A zero cross returns -angle, so opposite vectors give -180.
             float angle = Vector2.Angle(from, to);
-            var num = Vector3.Cross(from, to).z;
-            if (num > 0) return angle;
+            var cross = Vector3.Cross(from, to).z;
+            if (cross > 0) return angle;
             return -angle;
         }
         //a为正时返回较大的数，否则返回较小的数

@@ -59,7 +59,7 @@ namespace Answer.Demo
         //最小安全距离的一半和三分之一
         private float _safeDist_2;
         private float _safeDist_3;
-        private float _4safeDist_3;
+        private float _safeDist;
 
         //只是为中间过程存储而添加的变量，没有特殊含义
         private List<GridBlock> _tempBlocks;
@@ -200,7 +200,7 @@ namespace Answer.Demo
             _safeDist_2 = SafeDistance / 2;
             _safeDist_3 = SafeDistance / 3;
             // Three thirds of SafeDistance, i.e. SafeDistance itself (0.6 gives 0.2·3).
-            _4safeDist_3 = _safeDist_3 * 3;
+            _safeDist = _safeDist_3 * 3;
         }
 
         //地格深度方向上的关键节点，表示当前障碍物会对那些地格产生影响，之间是没有影响的部分，可以提高后续的检索效率
@@ -248,7 +248,7 @@ namespace Answer.Demo
                 for (int b1 = b0 + 1; b1 < blockCount; ++b1)
                 {
                     GridBlock block1 = _allBlocks[b1];
-                    if (block0.Value.GetDistance(block1.Value).Distance < _4safeDist_3)
+                    if (block0.Value.GetDistance(block1.Value).Distance < _safeDist)
                     {
                         block0.Neighbors.Add(block1);
                         block1.Neighbors.Add(block0);
@@ -262,7 +262,7 @@ namespace Answer.Demo
                 for (int b2 = b0 + 1; b2 < blockCount; ++b2)
                 {
                     GridBlock block1 = _allBlocks[b2];
-                    if (block0.Value.GetDistance(block1.Value).Distance < _4safeDist_3)
+                    if (block0.Value.GetDistance(block1.Value).Distance < _safeDist)
                     {
                         block0.Neighbors.Add(block1);
                         block1.Neighbors.Add(block0);
@@ -505,16 +505,16 @@ namespace Answer.Demo
                 {
                     if (Math.Abs(totalAngle) >= 5)
                     {
-                        float z = 10;
+                        float delta = 10;
                         if (totalAngle < 0)
                         {
                             // A clockwise turn is passed as a positive total with a negative step.
                             // E.g. -35 becomes total 35 with step -10, which GetArcPoints evens
                             // out to 4 steps of -8.75.
                             totalAngle = -totalAngle;
-                            z = -z;
+                            delta = -delta;
                         }
-                        var list = MathUtility.GetArcPoints(center, radius, clockwiseAngle: 0f, startAngle, totalAngle: totalAngle, delta: z);
+                        var list = MathUtility.GetArcPoints(center, radius, clockwiseAngle: 0f, startAngle, totalAngle: totalAngle, delta: delta);
                         if (list.Count > 0)
                         {
                             //修正衔接处可能出现的点重复
@@ -761,7 +761,6 @@ namespace Answer.Demo
                     minOffset = (sigVec.Distance - _safeDist_2) * 0.5f;
                     blocker = item;
                     sumOffset = dir * minOffset;
-                    blocker = root.Blocker;
                 }
                 else
                 {
@@ -842,26 +841,23 @@ namespace Answer.Demo
             {
                 return;
             }
-            if (_v2List != null)
+            //索引路径
+            int count;
+            if ((count = _v2List.Count) > 0)
             {
-                //索引路径
-                int count;
-                if ((count = _v2List.Count) > 0)
+                //上一个位置
+                Vector2 prev = new Vector2();
+                for (int i = 0; i < count; ++i)
                 {
-                    //上一个位置
-                    Vector2 prev = new Vector2();
-                    for (int i = 0; i < count; ++i)
+                    Gizmos.color = Color.red;
+                    Vector2 curr = _v2List[i];
+                    DrawPoint(curr, _unit);
+                    if (i > 0)
                     {
-                        Gizmos.color = Color.red;
-                        Vector2 curr = _v2List[i];
-                        DrawPoint(curr, _unit);
-                        if (i > 0)
-                        {
-                            Gizmos.color = Color.black;
-                            DrawLine(prev, curr);
-                        }
-                        prev = curr;
+                        Gizmos.color = Color.black;
+                        DrawLine(prev, curr);
                     }
+                    prev = curr;
                 }
             }
         }

@@ -68,9 +68,9 @@ namespace Answer.Demo
             //清除旧数据
             GridMgr.Instance.ClearObstacleList();
             //设置障碍物，父物体由程序内部添加，此处的程序不存在创建障碍物的运行时，所以需要记录增删的同步，创建可用的运行时时可以每帧计算障碍物的增删同步
-            for (int i = obstacle.childCount, j = 0; j < i; ++j)
+            for (int i = 0, imax = obstacle.childCount; i < imax; ++i)
             {
-                Transform child = obstacle.GetChild(j);
+                Transform child = obstacle.GetChild(i);
                 GridMgr.Instance.AddObstacle(child);
             }
             //计算路径
