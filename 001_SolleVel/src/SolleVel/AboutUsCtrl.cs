@@ -75,9 +75,8 @@ namespace SolleVel
 				{
 					if(mAsyncResourceUDPkg.DownloadProgress > 0)
 					{
-						var progress = mAsyncResourceUDPkg.DownloadProgress;
-						DynamicBaseUI<GameHints>.Inst.UpdateProgressHint(progress);
-						mShowPro = mAsyncResourceUDPkg.DownloadProgress > 0.995 ? false : true;
+						DynamicBaseUI<GameHints>.Inst.UpdateProgressHint(mAsyncResourceUDPkg.DownloadProgress);
+						mShowPro = !(mAsyncResourceUDPkg.DownloadProgress > 0.995);
 					}
 				}
 			}

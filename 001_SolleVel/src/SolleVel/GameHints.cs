@@ -143,8 +143,7 @@ namespace SolleVel
             _cancelCallback = cancel;
             bind.text_content.text = title;
             bind.obj_no.SetActive(!forcedConfirm);
-            var orinal = bind.text_yes.text;
-            bind.text_yes.text = yesDes ?? orinal;
+            bind.text_yes.text = yesDes ?? bind.text_yes.text;
             SetPopState(true, bind.obj_select);
         }
 

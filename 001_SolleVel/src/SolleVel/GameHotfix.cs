@@ -53,14 +53,14 @@ namespace SolleVel
         /// </summary>
         public void NetworkDetector()
         {
-            CheckRes();
+            CheckNetwork();
         }
 
         /// <summary>
         /// 检查网络是否可用，不可用就弹窗提示重试
         /// 可用就启动app
         /// </summary>
-        void CheckRes()
+        void CheckNetwork()
         {
             if (UnityEngine.Application.internetReachability == NetworkReachability.NotReachable)           //网络不可用   
             {
@@ -98,7 +98,7 @@ namespace SolleVel
 
             Singleton<VersionResComMsgLogic>.Inst.CheckAppVersion(platform, (url, forced) => {
 
-                Singleton<VersionResComMsgLogic>.Inst.TipToDownloadAkp(url, forced, SetDownloader, UpdateModelDetector);
+                Singleton<VersionResComMsgLogic>.Inst.TipToDownloadApk(url, forced, SetDownloader, UpdateModelDetector);
 
             }, () => {
 
@@ -112,8 +112,7 @@ namespace SolleVel
             SetProgressState(true);
             mAsyncResourceUDPkg = resLoad;
 
-            string des = "正在更新...";
-            SetLoadTips(des);
+            SetLoadTips("正在更新...");
         }
 
 
@@ -159,8 +158,7 @@ namespace SolleVel
             if (mAsyncResourceUDPkg != null && mAsyncResourceUDPkg.DownloadProgress > 0)
             {
                 bind.obj_Loading.transform.GetChild(1).gameObject.SetActive(false);
-                var loadProgress = mAsyncResourceUDPkg.DownloadProgress;
-                SetProgress(loadProgress);
+                SetProgress(mAsyncResourceUDPkg.DownloadProgress);
             }
         }
 

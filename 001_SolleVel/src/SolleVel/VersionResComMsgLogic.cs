@@ -47,7 +47,7 @@ namespace SolleVel
         {
             int platform = Application.platform == RuntimePlatform.IPhonePlayer ? 2 : 1;
             CheckAppVersion(platform, (url, forced) => {
-                TipToDownloadAkp(url, forced, startDownload, null);
+                TipToDownloadApk(url, forced, startDownload, null);
             }, upToDate, errAction);
         }
 
@@ -58,7 +58,7 @@ namespace SolleVel
         /// <param name="forced">是否强制更新</param>
         /// <param name="startDownload">开始下载，回传下载器用于显示进度</param>
         /// <param name="skip">不更新，继续使用</param>
-        public void TipToDownloadAkp(string url, bool forced, Action<AsyncResourceUD> startDownload, Action skip)
+        public void TipToDownloadApk(string url, bool forced, Action<AsyncResourceUD> startDownload, Action skip)
         {
             string title = forced ? "发现新版本，需要更新后才能继续使用" : "发现新版本，是否现在更新？";
             DynamicBaseUI<GameHints>.Inst.OpenSelectHint(title, () => DownloadPkg(url, forced, startDownload, skip), skip, forced);

@@ -10,7 +10,7 @@ namespace ZalreLin
         public abstract WSNetSendType Type { get; }
 
         public abstract string GetRequestUri();
-        public abstract WWWForm GetRequestWWWFrom();
+        public abstract WWWForm GetRequestWWWForm();
 
         public abstract void Send();
         public abstract void Complete(string err, string jsonData);
@@ -26,7 +26,7 @@ namespace ZalreLin
         }
 
         public C2S SendData;
-        public S2C RequestData;
+        public S2C ResponseData;
 
         private Action<S2C> _onComplete;
 
@@ -59,7 +59,7 @@ namespace ZalreLin
         }
 
 
-        public override WWWForm GetRequestWWWFrom()
+        public override WWWForm GetRequestWWWForm()
         {
             return null;
         }
@@ -91,20 +91,20 @@ namespace ZalreLin
             }
             else
             {
-                RequestData = JsonConvert.DeserializeObject<S2C>(jsonData);
-                if (RequestData != null)
+                ResponseData = JsonConvert.DeserializeObject<S2C>(jsonData);
+                if (ResponseData != null)
                 {
-                    if (!RequestData.success)
+                    if (!ResponseData.success)
                     {
                         //如果不成功
                         //存在返回值 并且错误代码不为空 发回错误信息
-                        _onErrCode?.Invoke(RequestData.code, RequestData.message);
-                        RequestData = null;
+                        _onErrCode?.Invoke(ResponseData.code, ResponseData.message);
+                        ResponseData = null;
                     }
                 }
             }
 
-            _onComplete?.Invoke(RequestData);
+            _onComplete?.Invoke(ResponseData);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace ZalreLin
         }
 
 
-        public override WWWForm GetRequestWWWFrom()
+        public override WWWForm GetRequestWWWForm()
         {
             WWWForm form = new WWWForm();
             form.AddBinaryData("file", SendData.file);

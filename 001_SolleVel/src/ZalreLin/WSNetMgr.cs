@@ -12,7 +12,7 @@ namespace ZalreLin
     }
 
     /// <summary>
-    /// 网络请求的发送：Get 请求 GetRequestUri，Post 以同一地址提交 GetRequestWWWFrom 的表单，
+    /// 网络请求的发送：Get 请求 GetRequestUri，Post 以同一地址提交 GetRequestWWWForm 的表单，
     /// 结束后在帧循环里回调 msg.Complete
     /// </summary>
     public class WSNetMgr : SingletonMono<WSNetMgr>
@@ -42,7 +42,7 @@ namespace ZalreLin
             UnityWebRequest request;
             if (msg.Type == WSNetSendType.Post)
             {
-                request = UnityWebRequest.Post(uri, msg.GetRequestWWWFrom() ?? new WWWForm());
+                request = UnityWebRequest.Post(uri, msg.GetRequestWWWForm() ?? new WWWForm());
             }
             else
             {
