@@ -110,8 +110,8 @@ namespace SolleVel
 		public event Action giveSucessAction;
 
 		/// <summary>
-		/// Nothing shown here calls this method. int.Parse throws if the amount is not a whole
-		/// number.
+		/// Nothing but its own retry calls this method. int.Parse throws if the amount is not a
+		/// whole number.
 		/// </summary>
 		private void GetWalletData()
 		{
@@ -120,7 +120,6 @@ namespace SolleVel
 			{
 				int accountEnergy = int.Parse(udMgr.walletData.amountAvailable);
 				view.AccuntEnergyValue.text = accountEnergy.ToString();
-				GameObject rechargeParent = view.RechargeBtn.transform.parent.gameObject;
 
 				DynamicBaseUI<GameHints>.Inst.CloseLoading();
 			}, GetWalletDataErrorHandle);

@@ -164,14 +164,14 @@ namespace SolleVel
                     CreateFirendList(); 
                     SetMidSharePic();
                 },
-                UpdateUserHeadErrorHandle);
+                GetShareInfoErrorHandle);
         }
 
         /// <summary>
         /// The hint closes any loading overlay so a failed request does not leave the screen
         /// blocked.
         /// </summary>
-        void UpdateUserHeadErrorHandle(string code, string value)
+        void GetShareInfoErrorHandle(string code, string value)
         {
             GameHints.Inst.CloseLoading();
 
@@ -197,7 +197,7 @@ namespace SolleVel
                 {
                     CreateFirendList();
                 },
-                UpdateUserHeadErrorHandle);
+                GetShareInfoErrorHandle);
         }
         /// <summary>
         /// Rows are pooled in mFirendList: all rows are hidden first, then the first listNum are
@@ -235,16 +235,16 @@ namespace SolleVel
                 RawImage headPic_img = tObj.transform.Find("HeadPic_img").GetComponent<RawImage>();
                 Text phone_text = tObj.transform.Find("Phone_text").GetComponent<Text>();
                 Text time_text = tObj.transform.Find("Time_text").GetComponent<Text>();
-                Transform state_tran = tObj.transform.Find("State").transform;
+                Transform state_tran = tObj.transform.Find("State");
 
                 FirendInfoCollect tData = FirendInfoList[i];
                 headPic_img.texture = tData.headpic;
                 phone_text.text = tData.si.phone;
                 time_text.text = tData.si.createdAt;
                 // checkstate 0 shows the first State child; any other value shows the second.
-                var tStateBool = (tData.si.checkstate == 0);
-                state_tran.GetChild(0).gameObject.SetActive(tStateBool);
-                state_tran.GetChild(1).gameObject.SetActive(!tStateBool);
+                var unverified = (tData.si.checkstate == 0);
+                state_tran.GetChild(0).gameObject.SetActive(unverified);
+                state_tran.GetChild(1).gameObject.SetActive(!unverified);
             }
         }
         void SetMidSharePic()
@@ -287,11 +287,11 @@ namespace SolleVel
         /// </summary>
         public static Texture2D GetQrCode(string content, int height, int width)
         {
-            var frontPic = new Texture2D(width, height);
+            var qrTex = new Texture2D(width, height);
             var encoded = Encode(content, width, height);
-            frontPic.SetPixels32(encoded);
-            frontPic.Apply();
-            return frontPic;
+            qrTex.SetPixels32(encoded);
+            qrTex.Apply();
+            return qrTex;
         }
         void CreateQrCode()
         {

@@ -22,7 +22,7 @@ namespace SolleVel
                 if (mHeadPic == null)
                 {
                     string remoteUrlPath = userLoginData.headpic;
-                    LoginResInfo(remoteUrlPath, tex => mHeadPic = tex);
+                    DownLoadHeadPic(remoteUrlPath, tex => mHeadPic = tex);
                 }
                 return mHeadPic;
             }
@@ -60,9 +60,9 @@ namespace SolleVel
         /// stored.
         /// </summary>
         public bool EdgeLoginInfo() {
-            string strUrl = PlayerPrefs.GetString(mStoreLoginKey, string.Empty);
-            if (string.IsNullOrEmpty(strUrl)) return false;
-            userLoginData = JsonConvert.DeserializeObject<S2C_Login_Data.S2C_Data>(strUrl);
+            string loginJson = PlayerPrefs.GetString(mStoreLoginKey, string.Empty);
+            if (string.IsNullOrEmpty(loginJson)) return false;
+            userLoginData = JsonConvert.DeserializeObject<S2C_Login_Data.S2C_Data>(loginJson);
            
             return true;
         }
@@ -70,15 +70,15 @@ namespace SolleVel
         /// <summary>
         /// 信息保存到本地
         /// </summary>
-        private void LoginInfoSaveToPrefab() {
+        private void LoginInfoSaveToPrefs() {
             var jsonStr = JsonConvert.SerializeObject(userLoginData);
             PlayerPrefs.SetString(mStoreLoginKey, jsonStr);
         }
         
         public void SetData(S2C_Login_Data.S2C_Data _loginData){
             this.userLoginData = _loginData;
-            LoginResInfo(userLoginData.headpic, tex => mHeadPic = tex); 
-            LoginInfoSaveToPrefab();
+            DownLoadHeadPic(userLoginData.headpic, tex => mHeadPic = tex); 
+            LoginInfoSaveToPrefs();
         }
 
         private string mStoreLoginKey = "SaveLoginData";
@@ -93,15 +93,15 @@ namespace SolleVel
         /// </summary>
         /// <param name="url"></param>
         /// <param name="action"></param>
-        void LoginResInfo(string url,Action<Texture2D> action = null){
+        void DownLoadHeadPic(string url,Action<Texture2D> action = null){
             string openId = userLoginData.openid;
             // Avatars are cached per openid folder, and the file name comes from the url.
-            string rootDicPath = PathUtil.GetPersistentDataPath(CommondConst.pageres,openId);
+            string rootDirPath = PathUtil.GetPersistentDataPath(CommondConst.pageres,openId);
             //判断文件夹是否存在
-            if (!Directory.Exists(rootDicPath)) {
-                Directory.CreateDirectory(rootDicPath);
+            if (!Directory.Exists(rootDirPath)) {
+                Directory.CreateDirectory(rootDirPath);
             }
-            string filePath = rootDicPath + "/" + Path.GetFileName(url);
+            string filePath = rootDirPath + "/" + Path.GetFileName(url);
             // A cached file is reused without checking whether the remote image has changed.
             if (File.Exists(filePath)) {
                 LoadHeadPic(filePath,(tex)=>{
@@ -162,7 +162,7 @@ namespace SolleVel
             if (mHeadIconPathDic.ContainsKey(url)) {
                 localPath = mHeadIconPathDic[url];
             }else{
-                LoginResInfo(url,action);
+                DownLoadHeadPic(url,action);
                 return;
             }
             if (mHeadIconDic.ContainsKey(localPath)) {
@@ -170,7 +170,7 @@ namespace SolleVel
                 action?.Invoke(tex);
             }
             else {
-                LoginResInfo(url,action);
+                DownLoadHeadPic(url,action);
             }
         }
     }

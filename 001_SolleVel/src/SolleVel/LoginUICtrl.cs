@@ -123,7 +123,7 @@ namespace SolleVel
         void LoginBtnOnClick()
         {
             string phone = view.PhoneInpt.text;
-            string randomCodeInpt = view.CodeInpt.text;
+            string vcode = view.CodeInpt.text;
             // The openid sent at sign-in is empty; the real one comes back in the response and is
             // used for the user info call.
             string openid = "";
@@ -134,7 +134,7 @@ namespace SolleVel
                 return;
             }
 
-            if (string.IsNullOrEmpty(randomCodeInpt))
+            if (string.IsNullOrEmpty(vcode))
             {
                 view.ErrorTip.Show("您输入的验证码有误，请重新输入。");
                 return;
@@ -148,7 +148,7 @@ namespace SolleVel
             // The loading hint stays open until user info succeeds or one of the two error
             // handlers closes it.
             DynamicBaseUI<GameHints>.Inst.OpenLoading();
-            Singleton<LoginComMsgLogic>.Inst.UserLogin(phone, randomCodeInpt, openid,
+            Singleton<LoginComMsgLogic>.Inst.UserLogin(phone, vcode, openid,
                 // 登录成功
                 (S2C_Login_Data.S2C_Data data) =>
                 {

@@ -55,11 +55,11 @@ namespace SolleVel
                 DynamicBaseUI<GameHints>.Inst.OpenSelectHint(SysConst.YouZanTip, () => {
 
                     PlayerPrefsPlus.SetBool(phone, true);
-                    Singleton<WebMallShow>.Inst.OpenMailInWeb();
+                    Singleton<WebMallShow>.Inst.OpenMallInWeb();
                 });
             }
             else
-                Singleton<WebMallShow>.Inst.OpenMailInWeb();
+                Singleton<WebMallShow>.Inst.OpenMallInWeb();
         }
 
         void OnVertifySuccess(object obj)
@@ -83,8 +83,7 @@ namespace SolleVel
 
             UserInfoComMsgLogic.Inst.GetWalletData(udMgr.userInfoData.openid, (value) => {
 
-                string eVal = value.amountAvailable;
-                view.EnergyText.text = "能量值："+ eVal;
+                view.EnergyText.text = "能量值："+ value.amountAvailable;
 
             });
         }

@@ -68,7 +68,6 @@ namespace SolleVel
                             break;
                     }
                     view.WindUpOrderInfo.windUpResultText.text = str;
-                    view.WindUpOrderInfo.orderTimeText.text = "订单时间：" + data.createdAt;
                     break;
             }
             base.OnOpen(uiData);

@@ -47,12 +47,8 @@ namespace SolleVel
 			Singleton<UserInfoComMsgLogic>.Inst.CheckIdCard(name, id, openId,
 				(S2C_IdCardCheck_Data.S2C_Data data) =>
 				{
-					var udMgr = Singleton<AppDataMgr>.Inst.udMgr;
-					// Stored data is updated before the message, so the finished page reads the
+					// CheckIdCard stores the data before this runs, so the finished page reads the
 					// new values when it opens.
-					udMgr.userInfoData.checkstate = data.checkstate;
-					udMgr.userInfoData.realname = data.realname;
-					udMgr.userInfoData.idcard = data.idcard;
 					SendMsg(GMonoMsg.VERTIFY_SUCCESS);
 				},
 				CheckIdCardErrorHandle);

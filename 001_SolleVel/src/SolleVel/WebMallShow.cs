@@ -31,7 +31,7 @@ namespace SolleVel
             // completed.
             Application.OpenURL(YZMallInfo.goods_Url);
         }
-        public void OpenMailInWeb()
+        public void OpenMallInWeb()
         {
             Application.OpenURL(YZMallInfo.mall_Url);
         }

@@ -54,11 +54,11 @@ namespace SolleVel
 				{
 					GF.PlayerPrefsPlus.SetBool(mobile, true);
 					this.Close();
-					Singleton<WebMallShow>.Inst.OpenMailInWeb();
+					Singleton<WebMallShow>.Inst.OpenMallInWeb();
 				});
 				return;
 			}
-			Singleton<WebMallShow>.Inst.OpenMailInWeb();
+			Singleton<WebMallShow>.Inst.OpenMallInWeb();
 		}
 
 		private void GetCodeBtnOnClick()
