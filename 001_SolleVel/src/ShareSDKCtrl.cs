@@ -48,7 +48,7 @@ public class ShareSDKCtrl : MonoBehaviour {
     public void ShareImgContent(string imgPath)
     {
         ShareContent content = new ShareContent();
-        content.SetTitle("星河藏馆");
+        content.SetTitle(SolleVel.SysConst.MetaBlaz);
 
         // A missing file is only logged, so the caller gets no signal that nothing was shared.
         if (File.Exists(imgPath))

@@ -135,14 +135,12 @@ namespace SolleVel
             }
 
             view.Name.text = goodsItemData.name;
-            // The price is divided by SysConst.PriceConvert before display; if both are integers
-            // the division truncates.
+            // The price is divided by SysConst.PriceConvert before display.
             view.Price.text = "￥" + (goodsItemData.price / SysConst.PriceConvert).ToString();
 
             //设置商品内容图，视频内容图，调整布局等操作
             mdMgr.DownLoadTargetDataRes(id, () => {
-                string data = goodsItemData.info;
-                mdMgr.GetTargetImgDataList(id, data, (List<Texture2D> list) => {
+                mdMgr.GetTargetImgDataList(id, goodsItemData.info, (List<Texture2D> list) => {
                     for (int i = 0; i < list.Count; i++)
                     {
                         pool.Allocate(new LongImgItemData(list[i]));
@@ -154,8 +152,8 @@ namespace SolleVel
                     view.MenuHeight.SetAsLastSibling();
                     // GoodsInfo is placed in the first content child, so the info block sits at
                     // the top of the image list.
-                    Transform content = view.Content.transform.GetChild(0);
-                    view.GoodsInfo.SetParent(content);
+                    Transform firstItem = view.Content.transform.GetChild(0);
+                    view.GoodsInfo.SetParent(firstItem);
                     view.GoodsInfo.anchoredPosition = Vector2.zero;
                     // Set after the layout moves so the page opens at the top.
                     scrollRect.verticalNormalizedPosition = 1;
@@ -178,7 +176,7 @@ namespace SolleVel
 
         }
         /// <summary>
-        /// Hides all label slots and icons so the next goods item only shows its own.
+        /// Hides all label slots so the next goods item only shows its own.
         /// </summary>
         protected override void OnClose()
         {

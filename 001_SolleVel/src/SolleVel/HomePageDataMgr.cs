@@ -101,7 +101,6 @@ namespace SolleVel
             // The path field is a comma-separated list of child slide urls. An empty path still
             // yields one empty entry, because Split returns a single element.
             int length = homePageData.bannerList.Length;
-            List<string> remoteUrlList = new List<string>();
             //单轮播好友链接
             for (int count = 0; count < length; count++)
             {
@@ -111,15 +110,15 @@ namespace SolleVel
                 string[] childArr = homePageData.bannerList[count].path.Split(',');
                 if (childArr!=null && childArr.Length>0)
                 {
-                    List<string> uploadUrl = new List<string>();
+                    List<string> childUrlList = new List<string>();
                     for (int i = 0; i < childArr.Length; i++)
                     {
                         string url = childArr[i];
-                        uploadUrl.Add(url);
+                        childUrlList.Add(url);
                         // A child url shared by two banners maps to whichever banner came last.
                         mChildAndUrlDic[url] = downLoadUrl;
                     }                  
-                    mSinglePicUrlDic[downLoadUrl] = uploadUrl;
+                    mSinglePicUrlDic[downLoadUrl] = childUrlList;
                 }
                 if (index<0)
                 {
@@ -244,12 +243,11 @@ namespace SolleVel
         /// <returns></returns>
         private string GetRoot(string url){
             // Uses the last directory of the url. For example, ".../x/y/p.png" gives "banner/y".
-            string fullUrl = url;
             //最后的文件名
-            string front_Name = Path.GetFileName(fullUrl);
+            string fileName = Path.GetFileName(url);
             //上一级目录名称
-            string parentUrl = Path.GetFileName(fullUrl.Replace("/" + front_Name,""));
-            return "banner/" + parentUrl;           
+            string parentDirName = Path.GetFileName(url.Replace("/" + fileName,""));
+            return "banner/" + parentDirName;           
         }
 
         

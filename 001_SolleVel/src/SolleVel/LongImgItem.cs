@@ -17,8 +17,8 @@ namespace SolleVel
 
         public void OnAllocate(IData initData)
         {
-            var self = initData as LongImgItemData;
-            rawImage.texture = self.tex;
+            var itemData = initData as LongImgItemData;
+            rawImage.texture = itemData.tex;
             rawImage.SetNativeSize();
         }
 

@@ -23,8 +23,7 @@ namespace SolleVel
                     errAction?.Invoke(data.code, data.message);
                     return;
                 }
-                S2C_GoodsList_Data.S2C_Data msgData = new S2C_GoodsList_Data.S2C_Data();
-                msgData = data.data;
+                S2C_GoodsList_Data.S2C_Data msgData = data.data;
                 var appMgr = Singleton<AppDataMgr>.Inst;
                 var goodsmgr = appMgr.mdMgr;
                 // Stored in the data manager before the caller sees the page.

@@ -201,10 +201,9 @@ namespace SolleVel
             // Throws a NullReferenceException if the id is not among the loaded pages. beginTime
             // must be in "yyyy-MM-dd HH:mm:ss" format.
             var targetTime = FunUtils.StringToDateTime( goodsData.pageData.beginTime,"yyyy-MM-dd HH:mm:ss");
-            var inputTime = comTime;
-            var target = targetTime.ToString(backFormat);
+            var beginTimeText = targetTime.ToString(backFormat);
             
-            return new ComTimeStru(FunUtils.CompareTime(inputTime, targetTime), targetTime, target);
+            return new ComTimeStru(FunUtils.CompareTime(comTime, targetTime), targetTime, beginTimeText);
         }
 
         /// <summary>
@@ -250,7 +249,7 @@ namespace SolleVel
             mUrlIndex = 0;
             mTexList.Clear();
             mDowaloadAll = action;
-            GetTextOneByOne(id, url);
+            GetTexOneByOne(id, url);
         }
 
         /// <summary>
@@ -258,19 +257,19 @@ namespace SolleVel
         /// </summary>
         /// <param name="id"></param>
         /// <param name="url"></param>
-        void GetTextOneByOne(string id, string url) {
+        void GetTexOneByOne(string id, string url) {
             // Loads run one after another, so textures stay in url order. For example, "a,b"
             // yields [texA, texB].
             if (mUrlIndex >= mTargetUrlArr.Length) {
                 mDowaloadAll?.Invoke(mTexList);
                 return;
             }
-            var url2 = mTargetUrlArr[mUrlIndex];
-            GetTargetImgData(id, url2, (tex) =>
+            var itemUrl = mTargetUrlArr[mUrlIndex];
+            GetTargetImgData(id, itemUrl, (tex) =>
             {
                 mTexList.Add(tex);
                 mUrlIndex++;
-                GetTextOneByOne(id, url);
+                GetTexOneByOne(id, url);
             }, url);
         }
 

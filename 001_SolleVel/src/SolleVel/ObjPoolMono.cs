@@ -52,7 +52,7 @@ namespace SolleVel
                 if (item != null) Recycle(item);
             }
         }
-        public void SetUsingList(System.Action<T> action)
+        public void ForEachUsing(System.Action<T> action)
         {
             foreach (var item in usingList)
             {

@@ -53,8 +53,7 @@ namespace SolleVel
                 Debug.LogWarning("不存在这个" + id + "的信息");
                 return;
             }
-            ResCollect targetCollect = mResCollectList[index];
-            List<ResFile> resList = targetCollect.resImgFileList;
+            List<ResFile> resList = mResCollectList[index].resImgFileList;
             using (AsyncResourceUD asyncResourceUD = new AsyncResourceUD())
             {
                 for (int i = 0; i < resList.Count; i++)
@@ -220,16 +219,16 @@ namespace SolleVel
         public void LoadLocalImgFile(string id, string url, Action<Texture2D> action, bool other)
         {
             string path = other ? GetOtherPath(id, url) : GetLocalPath(id, url);
-            LoadSameFun(path, id, url, action, other);
+            LoadOrDownloadImg(path, id, url, action, other);
 
         }
 
-        void LoadSameFun(string path, string id, string url, Action<Texture2D> action, bool other)
+        void LoadOrDownloadImg(string path, string id, string url, Action<Texture2D> action, bool other)
         {
             // The other flag switches between the per-id pageres folder and the path registered in
             // a ResCollect.
-            bool isExit = CheckResExists(id, url, other);
-            if (isExit)
+            bool exists = CheckResExists(id, url, other);
+            if (exists)
             {
                 if (!mImgDic.ContainsKey(path))
                 {
@@ -460,7 +459,7 @@ namespace SolleVel
         {
             // Files for the other flag are stored under pageres/id, named after the url's file
             // name.
-            string saveUIDir = PathUtil.GetPersistentDataPath(CommondConst.pageres, id + "");
+            string saveUIDir = PathUtil.GetPersistentDataPath(CommondConst.pageres, id);
             if (!System.IO.Directory.Exists(saveUIDir))
             {
                 System.IO.Directory.CreateDirectory(saveUIDir);

@@ -123,7 +123,7 @@ namespace SolleVel
                 // After the forced rebuild, each item's state text is rebuilt as well, since its
                 // size can lag behind.
                 LayoutRebuilder.ForceRebuildLayoutImmediate(view.Content.GetComponent<RectTransform>());
-                GoodsItemPool.SetUsingList(goodsItem =>
+                GoodsItemPool.ForEachUsing(goodsItem =>
                 {
                     goodsItem.ReBuildStateText();
                 });
