@@ -99,7 +99,7 @@ public class ArSceneUICtrl: BaseUICtrl
     private void Update()
     {
         // Once the model has been placed, the marker no longer follows the screen centre.
-        if (mTouchTheme == true) return;
+        if (mTouchTheme) return;
         ShowThemeStage();
     }
     #endregion
@@ -184,7 +184,7 @@ public class ArSceneUICtrl: BaseUICtrl
     {
         // worldPositionStays is false, so the root keeps its local pose under the trackables
         // parent.
-        arInteraction.transform.SetParent(mTrackables.transform,false);
+        arInteraction.transform.SetParent(mTrackables,false);
     }
     private void RecoryCameraData()
     {
@@ -195,7 +195,7 @@ public class ArSceneUICtrl: BaseUICtrl
     {
         // The interaction field of the config is cast straight to InteractionEnum; a value with no
         // matching case makes TouchToCreate place nothing.
-        LoadArFile(mArThemeDataInfo.themeid, (ArFile file) => { mThemeFile = file; mInteractionEnum = (InteractionEnum)file.configDic.interaction; });
+        LoadArFile(mArThemeDataInfo.themeid, (ArFile file) => { mThemeFile = file; mInteractionEnum = (InteractionEnum)file.config.interaction; });
     }
     private void EnterScan()
     {
@@ -280,9 +280,9 @@ public class ArSceneUICtrl: BaseUICtrl
         // A tap on the marker places the theme at the tap position, through TouchToCreate.
         mFlagTouch.touchAction = TouchToCreate;
         //延迟显示手势
-        StartCoroutine(WaiteShowHandle(true));
+        StartCoroutine(WaitShowHand(true));
     }
-    IEnumerator WaiteShowHandle(bool state)
+    IEnumerator WaitShowHand(bool state)
     {
         // The hand hint appears only 1.5 s after entering, unless a model has already been placed
         // in the meantime.
@@ -332,7 +332,7 @@ public class ArSceneUICtrl: BaseUICtrl
     }
     private void SetPointState(bool state)
     {
-        mThemePoint.gameObject.SetActive(state);
+        mThemePoint.SetActive(state);
         mThemePoint.transform.position = Vector3.zero;
     }
     void ShowWithEnter()
@@ -342,18 +342,17 @@ public class ArSceneUICtrl: BaseUICtrl
         // In Enter mode the model is placed at a fixed world point (0,-10,16) at scale 1 and
         // turned to match the camera.
         mThemeRecognition = CreateTargetTheme(mThemeFile.targetFile, enterContainer.transform, new Vector3(0, -10, 16), 1);
-        Vector3 eulerAngles = arCamera.transform.localEulerAngles;
-        mThemeRecognition.transform.localEulerAngles = eulerAngles;
+        mThemeRecognition.transform.localEulerAngles = arCamera.transform.localEulerAngles;
     }
     private GameObject CreateTargetTheme(GameObject targetFile,Transform parent, Vector3 pos, float size)
     {
-        GameObject gameObject = Instantiate(targetFile);
+        GameObject model = Instantiate(targetFile);
         // SetParent keeps world position by default; position is then set in world space, so pos
         // is a world coordinate.
-        gameObject.transform.SetParent(parent);
-        gameObject.transform.localScale = Vector3.one * size;
-        gameObject.transform.position = pos;
-        return gameObject;
+        model.transform.SetParent(parent);
+        model.transform.localScale = Vector3.one * size;
+        model.transform.position = pos;
+        return model;
     }
 
     #endregion

@@ -59,8 +59,8 @@ public class CollectionInfoCtrl : BaseUICtrl
 
 	private void DropDownBtnOnClick()
 	{
-		GameObject gameObject = view.DropDownBox.gameObject;
-		gameObject.SetActive(!gameObject.activeSelf);
+		GameObject dropDownBox = view.DropDownBox.gameObject;
+		dropDownBox.SetActive(!dropDownBox.activeSelf);
 	}
 	//设置头像
 	private void SetHeaderBtnOnClick()
@@ -156,8 +156,7 @@ public class CollectionInfoCtrl : BaseUICtrl
 		scrollRect.verticalNormalizedPosition = 1;
 		UIMgr.Inst.MenuUI.Close();
 		base.OnOpen(uiData);
-		string targetVideoUrl = goodsData.video;
-		mdMgr.GetTargetVideData(goodsData.id, targetVideoUrl, (string str) =>
+		mdMgr.GetTargetVideData(goodsData.id, goodsData.video, (string str) =>
 		   {
 			   view.MediaPlayer.OpenVideoFromFile(RenderHeads.Media.AVProVideo.MediaPlayer.FileLocation.AbsolutePathOrURL, str);
 			   view.MediaPlayer.Control.Play();
@@ -185,16 +184,16 @@ public class CollectionInfoCtrl : BaseUICtrl
 			Debug.Log($"查找不到编号{numbering}的藏品！");
 			return;
 		}
-		GoodsOwerList goodsData = userCollectionDic[numbering];
-		view.DDCIDValue.text = goodsData.ddcid;
-		view.TradeValue.text = goodsData.hash;
+		GoodsOwerList goodsOwerList = userCollectionDic[numbering];
+		view.DDCIDValue.text = goodsOwerList.ddcid;
+		view.TradeValue.text = goodsOwerList.hash;
 		view.OwnerValue.text = 
 			AppDataMgr.Inst.ldMgr.userLoginData.name;
-		// this.goodsData is the item's goods, shown as the issue time; the local goodsData is the
-		// owned copy, which supplies createTime.
-		view.FXTimeValue.text = this.goodsData.beginTime;
-		view.SLTimeValue.text = goodsData.createTime;
-		InitSLBtnState(goodsData.onlineState);
+		// goodsData is the item's goods, shown as the issue time; goodsOwerList is the owned copy,
+		// which supplies createTime.
+		view.FXTimeValue.text = goodsData.beginTime;
+		view.SLTimeValue.text = goodsOwerList.createTime;
+		InitSLBtnState(goodsOwerList.onlineState);
 	}
 	//初始化上链按钮
 	public void InitSLBtnState(int onlineState)
@@ -211,9 +210,9 @@ public class CollectionInfoCtrl : BaseUICtrl
 				break;
 			case OnlineState.NotOnline:
 				slTip.text = "一键上链";
-				// If the colour string fails to parse, temp is left at its default.
-				ColorUtility.TryParseHtmlString("#403F5F", out Color temp);
-				slTip.color = temp;
+				// If the colour string fails to parse, color is left at its default.
+				ColorUtility.TryParseHtmlString("#403F5F", out Color color);
+				slTip.color = color;
 				view.SLBtn.interactable = true;
 				break;
 			case OnlineState.Onlining:

@@ -46,7 +46,7 @@ public class CollectionItem : BaseUICtrl, IObj
                 UIMgr.Inst.MenuUI.Close();
             });
         });
-        transform.gameObject.name = collectionData.goods.name;
+        gameObject.name = collectionData.goods.name;
         view.Name.text = collectionData.goods.name;
         mdMgr.LoadIcoImgFile(collectionData.goods.id, collectionData.goods.img, 
                         (Texture2D texture)=> { if (mCollectionData == collectionData) view.Preview.texture = texture;});

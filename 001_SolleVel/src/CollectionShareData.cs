@@ -11,7 +11,7 @@ public class CollectionShareData : IData
     public Texture2D tex;
 
     /// <summary>
-    /// Parameter order differs from field order; tex comes first and createrName third.
+    /// Parameter order differs from field order: tex comes first.
     /// </summary>
     public CollectionShareData(Texture2D tex,string name, string ownerName, string createrName, string seqno, string createTime)
     {

@@ -17,7 +17,7 @@ namespace SolleVel
         public UnityEngine.GameObject targetFile;
         public string videoPath;
         public Dictionary<string, Texture2D> targetTexFile = new Dictionary<string, Texture2D>();
-        public ArResConfig configDic;
+        public ArResConfig config;
         public ArFileInfo fileInfo;
     }
 

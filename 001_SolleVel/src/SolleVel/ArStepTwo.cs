@@ -42,25 +42,25 @@ namespace SolleVel
         {
             for (int i = 0; i < dataArr.Length; i++)
             {
-                S2C_GoodsFile_Data.S2C_Data temp = dataArr[i];
-                string dir = PathUtil.GetPersistentDataPath(CommondConst.modelres, id + "");
-                string savePath = dir + "/" + temp.name;
+                S2C_GoodsFile_Data.S2C_Data fileData = dataArr[i];
+                string dir = PathUtil.GetPersistentDataPath(CommondConst.modelres, id);
+                string savePath = dir + "/" + fileData.name;
                 // File names coming from the server are checked so that a name with ".." or a
                 // rooted path cannot save outside the id folder.
                 if (!IsPathInsideDir(dir, savePath))
                 {
-                    Debug.LogWarning("文件名无效: " + temp.name);
+                    Debug.LogWarning("文件名无效: " + fileData.name);
                     continue;
                 }
                 ArFileModule afm = new ArFileModule();
                 afm.dir = dir;//存储目标文件夹
                 afm.id = id;
                 afm.savePath = savePath;
-                afm.data = temp;//传入文件信息
+                afm.data = fileData;//传入文件信息
                 mArFileInfo.arFileList.Add(afm);
                 // mTotalLen keeps growing across calls and is never reset, so progress for a later
                 // batch is measured against the combined size.
-                mTotalLen += temp.length;
+                mTotalLen += fileData.length;
             }
             mCurDownLoadProgress = downLoadProgress;
             mLoadAction = loadAction;
@@ -130,11 +130,11 @@ namespace SolleVel
                     enumerator.MoveNext();
                 }
                 // mTotalLen of 0 gives NaN or infinity here.
-                float temp = currCount / mTotalLen;
-                mCurDownLoadProgress?.Invoke(temp);
+                float progress = currCount / mTotalLen;
+                mCurDownLoadProgress?.Invoke(progress);
                 // Progress stops at 97.5% rather than 100%; a failed file or a length of 0 never
                 // gets there, so the loop also ends once every download has finished.
-                if (temp >= 0.975f || !mSingleDownAndLoaderDic.Values.Any((ModelSingleDownAndLoader m) => m.isDownLoading))
+                if (progress >= 0.975f || !mSingleDownAndLoaderDic.Values.Any((ModelSingleDownAndLoader m) => m.isDownLoading))
                 {
                     hasDownload = false;
                     break;
@@ -306,9 +306,7 @@ namespace SolleVel
             {
                 if (mAsyncResourceUD != null)
                 {
-                    float ss = mAsyncResourceUD.DownloadProgress;
-                    // Returns bytes received for the current file; the progress value read above
-                    // is not used.
+                    // Returns bytes received for the current file.
                     return mAsyncResourceUD.downloadedBytes;
                 }
                 else

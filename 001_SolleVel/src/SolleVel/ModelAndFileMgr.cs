@@ -129,20 +129,19 @@ namespace SolleVel
         void ResExitsToLoad(ArFileModule afm, Action<ArFile> loadAction)
         {
             string id = afm.id;
-            // Despite its name this is true when the id is already loaded, and only then is the
-            // md5 comparison done.
-            bool isNew = mArFileDic.ContainsKey(id);
+            // True when the id is already loaded, and only then is the md5 comparison done.
+            bool isLoaded = mArFileDic.ContainsKey(id);
             ArFile af = GetTargetAF(id);
 
             //以下步骤用来检测是否更改了资源
-            bool fileIsRemarked = false;
-            if (isNew)
+            bool fileChanged = false;
+            if (isLoaded)
             {
                 string url = afm.data.path;
                 // An entry made by an earlier module of this load has no file list yet, and then
                 // there is nothing to compare with.
                 ArFileModule localAfm = af.fileInfo?.arFileList.Find((ArFileModule a) => { return a.data.path == url; });
-                fileIsRemarked = localAfm != null && afm.data.md5 != localAfm.data.md5; //true  为文件修改过
+                fileChanged = localAfm != null && afm.data.md5 != localAfm.data.md5; //true  为文件修改过
             }
 
             string fileName = afm.data.name;
@@ -156,27 +155,27 @@ namespace SolleVel
                 case "png"://是png 贴图
                     // A changed md5 means the file on disk is stale, so it is skipped rather than
                     // loaded.
-                    if (fileIsRemarked) return;
+                    if (fileChanged) return;
                     mrdl.LoadTargetTexture(afm, (Texture2D tex) =>
                     {
                         af.targetTexFile[afm.savePath] = tex;
                     });
                     break;
                 case "json"://是json 加载config
-                    if (fileIsRemarked) return;
+                    if (fileChanged) return;
                     mrdl.LoadTargetFile(afm, (string str) =>
                     {
-                        af.configDic = Newtonsoft.Json.JsonConvert.DeserializeObject<ArResConfig>(str);
+                        af.config = Newtonsoft.Json.JsonConvert.DeserializeObject<ArResConfig>(str);
                         if (mWaitCfgBundleDic.Remove(id, out Action waitingBundle)) waitingBundle();
                     });
                     break;
                 case "ab"://是ab 加载asset
-                    if (fileIsRemarked) return;
+                    if (fileChanged) return;
                     mrdl.LoadTargetRes(afm, (AssetBundle asset) =>
                     {
                         Action makeModel = () =>
                         {
-                            string asName = af.configDic.assetName;
+                            string asName = af.config.assetName;
                             GameObject go = (GameObject)asset.LoadAsset(asName);
                             af.targetFile = go;
                             loadAction?.Invoke(af);
@@ -185,7 +184,7 @@ namespace SolleVel
                             asset.Unload(false); //销毁断开与包体的连接
                         };
                         // A bundle read before its json config waits for the config's callback.
-                        if (af.configDic != null) makeModel();
+                        if (af.config != null) makeModel();
                         else mWaitCfgBundleDic[id] = makeModel;
                     });
                     break;
@@ -273,7 +272,7 @@ namespace SolleVel
                 case "json"://是json 加载config
                     mrdl.LoadTargetFile(afm, (string str) =>
                     {
-                        af.configDic = Newtonsoft.Json.JsonConvert.DeserializeObject<ArResConfig>(str);
+                        af.config = Newtonsoft.Json.JsonConvert.DeserializeObject<ArResConfig>(str);
                     });
                     break;
                 case "ab"://是ab 加载asset
@@ -292,11 +291,9 @@ namespace SolleVel
         {
             ModelResDownAndLoader mrdl = CreateOrGetDownloader(id);
             mrdl.hasDownload = false;
-            ArFileModule afm = null;
             bool loaded = false;
             mrdl.AddDataToCollectAndDownload(id, dataArr, (ArFileModule arFileModel) =>
             {
-                afm = arFileModel;
                 RemInfoAfterDownload(arFileModel); //每加载一个就记录一次
                 GetFileInfoConfig();
                 if (needLoad)

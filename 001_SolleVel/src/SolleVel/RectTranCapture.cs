@@ -30,12 +30,12 @@ namespace SolleVel
             int width = (int)corners[3].x - (int)corners[0].x;
             int height = (int)corners[1].y - (int)corners[0].y;
 
-            Texture2D textureTwo = new Texture2D(width, height, TextureFormat.RGB24, false);
-            textureTwo.ReadPixels(new Rect(posX, posY, width, height), 0, 0);
-            textureTwo.Apply();
+            Texture2D texture = new Texture2D(width, height, TextureFormat.RGB24, false);
+            texture.ReadPixels(new Rect(posX, posY, width, height), 0, 0);
+            texture.Apply();
 
-            var bytes = textureTwo.EncodeToPNG();
-            Destroy(textureTwo);
+            var bytes = texture.EncodeToPNG();
+            Destroy(texture);
             // The file name is fixed, so each capture overwrites the last one. The callback
             // receives this path.
             var path = Application.persistentDataPath + "/CollectionShare.png";
