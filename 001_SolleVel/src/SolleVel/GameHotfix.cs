@@ -28,7 +28,7 @@ namespace SolleVel
             //AR
             Debug.Log("当前手机的支持情况为 "+(ARSession.state != ARSessionState.Unsupported));
 
-            var initcoresys = Singleton<ModelSys>.Inst;
+            _ = Singleton<ModelSys>.Inst;
 
             OnEnterUI();
 
